@@ -1,0 +1,214 @@
+namespace Evredex.Currency
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.Data.Linq;
+    using System.Data.Linq.Mapping;
+    using System.Linq;
+    using System.Reflection;
+
+    [Obfuscation(Exclude=true, ApplyToMembers=true), Obfuscation(Exclude=true, ApplyToMembers=true)]
+    internal class CurrencyDB : DataContext, ICurrencyDB
+    {
+        // Some fields
+        private static MappingSource mappingSource;
+
+        // Methods
+        public CurrencyDB(string connection) : base(connection, mappingSource)
+        {
+        }
+        public CurrencyDB(IDbConnection connection) : base(connection, mappingSource)
+        {
+        }
+        public CurrencyDB(string connection, MappingSource mappingSource) : base(connection, mappingSource)
+        {
+        }
+        public CurrencyDB(IDbConnection connection, MappingSource mappingSource) : base(connection, mappingSource)
+        {
+        }
+
+        static CurrencyDB()
+        {
+            mappingSource = new AttributeMappingSource();
+        }
+
+        public Table<Currency> Currency
+        {
+            get
+            {
+                return this.GetTable<Currency>();
+            }
+        }
+        public Table<TypesCurrency> TypesCurrency
+        {
+            get
+            {
+                return this.GetTable<TypesCurrency>();
+            }
+        }
+
+        public DateTime GetLastDate()
+        {
+            IQueryable<DateTime> query = 
+                from curs in this.Currency
+                orderby curs.CursDate descending
+                select curs.CursDate;
+            return query.FirstOrDefault<DateTime>();
+        }
+
+        public DateTime GetLastDate(string curType)
+        {
+            string vcode = this.CharCode2VCode(curType);
+            IQueryable<DateTime> query = 
+                from r in this.Currency
+                where r.Vcode == vcode
+                orderby r.CursDate descending
+                select r.CursDate;
+            return query.FirstOrDefault<DateTime>();
+        }
+
+        public DateTime GetFirstDate()
+        {
+            IQueryable<DateTime> query = 
+                from curs in this.Currency
+                orderby curs.CursDate
+                select curs.CursDate;
+            return query.FirstOrDefault<DateTime>();
+        }
+
+        public DateTime GetFirsDate(string curType)
+        {
+            string vcode = this.CharCode2VCode(curType);
+            IQueryable<DateTime> query = 
+                from r in this.Currency
+                where r.Vcode == vcode
+                orderby r.CursDate
+                select r.CursDate;
+            return query.FirstOrDefault<DateTime>();
+        }
+
+        public int Count()
+        {
+            return this.Currency.Count<Currency>();
+        }
+
+        public bool Clear()
+        {
+            this.Currency.DeleteAllOnSubmit<Currency>(this.Currency);
+            base.SubmitChanges();
+            return (this.Currency.Count<Currency>() == 0);
+        }
+
+        public bool ExistsDateVcode(DateTime dateTime, string vcode)
+        {
+            return this.Currency.Any<Currency>(r => ((r.CursDate.Date == dateTime.Date) && (r.Vcode == vcode)));
+        }
+
+        public bool ExistsDateShortCode(DateTime dateTime, string curType)
+        {
+            string vcode = this.CharCode2VCode(curType);
+            return this.ExistsDateVcode(dateTime, vcode);
+        }
+
+        public decimal GetCurrencyCursFromDB(string curType, DateTime date)
+        {
+            decimal num;
+            string vcode = this.CharCode2VCode(curType);
+            Currency currency = (from r in this.Currency
+                where (r.CursDate <= date) && (r.Vcode == vcode)
+                orderby r.CursDate descending
+                select r).FirstOrDefault<Currency>();
+            if (currency != null)
+            {
+                if (currency.Vnom == 0M)
+                {
+                    return 0M;
+                }
+                decimal? vcurs = currency.Vcurs;
+                decimal? vnom = currency.Vnom;
+                decimal? nullable1 = (vcurs.HasValue && vnom.HasValue) ? new decimal?(vcurs.GetValueOrDefault() / vnom.GetValueOrDefault()) : null;
+                return nullable1.Value;
+            }
+            num = 0M;
+            return num;
+        }
+
+        public void AddListCurrencyCurs(List<Currency> llcc)
+        {
+            List<Currency> listCurrency = this.GetListCurrency();
+            foreach (Currency currency3 in llcc)
+            {
+                Currency r = currency3;
+                if (!listCurrency.Exists(delegate(Currency rr) {
+                    return ((rr.CursDate == r.CursDate) && (rr.Vcode == r.Vcode));
+                }))
+                {
+                    Currency currency = new Currency {
+                        CursDate = r.CursDate,
+                        Vcode = r.Vcode,
+                        Vcurs = new decimal?(r.Vcurs.Value),
+                        Vnom = new decimal?(r.Vnom.Value)
+                    };
+                    this.Currency.InsertOnSubmit(currency);
+                }
+            }
+            base.SubmitChanges();
+        }
+
+        public void AddCharCode_VCode(string charCode, string vCode)
+        {
+            TypesCurrency entity = new TypesCurrency {
+                Symbol = charCode,
+                Vcode = vCode
+            };
+            this.TypesCurrency.InsertOnSubmit(entity);
+            base.SubmitChanges();
+        }
+
+        public List<Currency> GetListCurrency(string curType)
+        {
+            string vcode = this.CharCode2VCode(curType);
+            IQueryable<Currency> query = 
+                from r in this.Currency
+                where r.Vcode == vcode
+                select r;
+            return query.ToList<Currency>();
+        }
+
+        public List<Currency> GetListCurrency()
+        {
+            IQueryable<Currency> query = 
+                from r in this.Currency
+                select r;
+            return query.ToList<Currency>();
+        }
+
+        public List<string> GetListCharCode()
+        {
+            IQueryable<string> query = 
+                from r in this.TypesCurrency
+                orderby r.Symbol
+                select r.Symbol;
+            return query.ToList<string>();
+        }
+
+        public string VCode2CharCode(string vcode)
+        {
+            IQueryable<string> query = 
+                from r in this.TypesCurrency
+                where r.Vcode == vcode
+                select r.Symbol;
+            return query.FirstOrDefault<string>();
+        }
+
+        public string CharCode2VCode(string charCode)
+        {
+            IQueryable<string> query = 
+                from r in this.TypesCurrency
+                where r.Symbol == charCode
+                select r.Vcode;
+            return query.FirstOrDefault<string>();
+        }
+    }
+}
