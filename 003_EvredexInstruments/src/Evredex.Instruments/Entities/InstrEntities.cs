@@ -54,7 +54,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _LongCode = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ShortCode = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text("UwBoAG8AcgB0AEMAbwBkAGUA"));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("UwBoAG8AcgB0AEMAbwBkAGUA"));
                 }
             }
         }
@@ -90,7 +90,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _DateFrom = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text("RABhAHQAZQBGAHIAbwBtAA=="));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("RABhAHQAZQBGAHIAbwBtAA=="));
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _StepOfPrice = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text("UwB0AGUAcABPAGYAUAByAGkAYwBlAA=="));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("UwB0AGUAcABPAGYAUAByAGkAYwBlAA=="));
                 }
             }
         }
@@ -126,7 +126,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _CostStepOfPrice = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text("QwBvAHMAdABTAHQAZQBwAE8AZgBQAHIAaQBjAGUA"));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("QwBvAHMAdABTAHQAZQBwAE8AZgBQAHIAaQBjAGUA"));
                 }
             }
         }
@@ -144,7 +144,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _CurrencyStepOfPrice = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
                 }
             }
         }
@@ -162,7 +162,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ComisBirga = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
                 }
             }
         }
@@ -180,7 +180,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ComisBirgaS = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
                 }
             }
         }
@@ -198,7 +198,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ComisBroker = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
                 }
             }
         }
@@ -216,7 +216,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ComisBrokerS = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
                 }
             }
         }
@@ -234,7 +234,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ID = value;
-                    SendPropertyChanged(StringDecoder.DecodeBase64Text("SQBEAA=="));
+                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("SQBEAA=="));
                 }
             }
         }

@@ -1,6 +1,6 @@
 using Evredex.Analytics;
 using System.Collections.Generic;
-using Log=Evredex.Log.Log;
+using Log=Evredex.Log.LogClass;
 using System;
 using System.Data.OleDb;
 using System.Windows.Forms;
