@@ -5,8 +5,11 @@ namespace Evredex.Currency
     using System.Data;
     using System.Data.Linq;
     using System.Data.Linq.Mapping;
+    using System.Globalization;
     using System.Linq;
+    using System.Net;
     using System.Reflection;
+    using System.Xml;
 
     [Obfuscation(Exclude=true, ApplyToMembers=true), Obfuscation(Exclude=true, ApplyToMembers=true)]
     internal class CurrencyDB : DataContext, ICurrencyDB
@@ -77,7 +80,7 @@ namespace Evredex.Currency
             return query.FirstOrDefault<DateTime>();
         }
 
-        public DateTime GetFirsDate(string curType)
+        public DateTime GetFirstDate(string curType)
         {
             string vcode = this.CharCode2VCode(curType);
             IQueryable<DateTime> query = 
@@ -132,6 +135,57 @@ namespace Evredex.Currency
             }
             num = 0M;
             return num;
+        }
+
+        /// <summary>
+        /// Загружает с сайта ЦБ РФ курсы валюты за дни после последнего сохраненного курса (с dateFrom, если курсов нет)
+        /// по сегодняшний день и сохраняет их. Возвращает дату последнего сохраненного курса или DateTime.MinValue,
+        /// если новых курсов нет.
+        /// </summary>
+        public DateTime UpdateCurrencyUSD_CBRF(DateTime dateFrom, string charCode)
+        {
+            string vcode = this.CharCode2VCode(charCode);
+            if (vcode == null)
+            {
+                vcode = "R01235";
+                this.AddCharCode_VCode(charCode, vcode);
+            }
+
+            DateTime lastDate = this.GetLastDate(charCode);
+            DateTime dateBegin = (lastDate == DateTime.MinValue) ? dateFrom.Date : lastDate.Date.AddDays(1);
+            if (dateBegin > DateTime.Today)
+            {
+                return DateTime.MinValue;
+            }
+
+            string url = string.Format(CultureInfo.InvariantCulture,
+                "http://www.cbr.ru/scripts/XML_dynamic.asp?date_req1={0:dd/MM/yyyy}&date_req2={1:dd/MM/yyyy}&VAL_NM_RQ={2}",
+                dateBegin, DateTime.Today, vcode);
+            XmlDocument document = new XmlDocument();
+            using (WebClient client = new WebClient())
+            {
+                using (System.IO.Stream stream = client.OpenRead(url))
+                {
+                    document.Load(stream);
+                }
+            }
+
+            List<Currency> listCurrency = new List<Currency>();
+            foreach (XmlElement record in document.DocumentElement.SelectNodes("Record"))
+            {
+                listCurrency.Add(new Currency {
+                    CursDate = DateTime.ParseExact(record.GetAttribute("Date"), "dd.MM.yyyy", CultureInfo.InvariantCulture),
+                    Vcode = vcode,
+                    Vcurs = decimal.Parse(record["Value"].InnerText.Replace(',', '.'), CultureInfo.InvariantCulture),
+                    Vnom = decimal.Parse(record["Nominal"].InnerText.Replace(',', '.'), CultureInfo.InvariantCulture)
+                });
+            }
+            if (listCurrency.Count == 0)
+            {
+                return DateTime.MinValue;
+            }
+            this.AddListCurrencyCurs(listCurrency);
+            return this.GetLastDate(charCode);
         }
 
         public void AddListCurrencyCurs(List<Currency> llcc)

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using Evredex.Currency;
+using Rate = Evredex.Currency.Currency;
+using Evredex.Stubs.Sites;
+using Xunit;
+
+namespace Evredex.Tests
+{
+    public class CurrencyDBTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "evredex-cur-" + Guid.NewGuid().ToString("N"));
+        private readonly CurrencyDB _db;
+
+        public CurrencyDBTests()
+        {
+            Directory.CreateDirectory(_folder);
+            _db = new CurrencyDB("Data Source=" + Path.Combine(_folder, "Currency.sdf"));
+            _db.CreateDatabase();
+            _db.AddCharCode_VCode("USD", "R01235");
+        }
+
+        public void Dispose()
+        {
+            _db.Dispose();
+            Directory.Delete(_folder, true);
+        }
+
+        private static Rate RateOf(int day, decimal value, decimal nominal)
+        {
+            return new Rate { CursDate = new DateTime(2009, 10, day), Vcode = "R01235", Vcurs = value, Vnom = nominal };
+        }
+
+        [Fact]
+        public void StoredRatesAreReadByDateAndCurrency()
+        {
+            _db.AddListCurrencyCurs(new List<Rate> { RateOf(14, 29.5m, 1), RateOf(16, 2900m, 100) });
+            _db.AddListCurrencyCurs(new List<Rate> { RateOf(14, 99m, 1), RateOf(12, 30m, 1) });
+
+            Assert.Equal(3, _db.Count());
+            Assert.Equal(29.5m, _db.GetCurrencyCursFromDB("USD", new DateTime(2009, 10, 15, 18, 0, 0)));
+            Assert.Equal(29m, _db.GetCurrencyCursFromDB("USD", new DateTime(2009, 10, 16)));
+            Assert.Equal(0m, _db.GetCurrencyCursFromDB("USD", new DateTime(2009, 10, 11)));
+            Assert.True(_db.ExistsDateShortCode(new DateTime(2009, 10, 14, 12, 30, 0), "USD"));
+            Assert.False(_db.ExistsDateShortCode(new DateTime(2009, 10, 15), "USD"));
+            Assert.Equal(new DateTime(2009, 10, 12), _db.GetFirstDate("USD"));
+            Assert.Equal(new DateTime(2009, 10, 16), _db.GetLastDate("USD"));
+            Assert.Equal(DateTime.MinValue, _db.GetLastDate("EUR"));
+
+            Assert.True(_db.Clear());
+            Assert.Equal(0, _db.Count());
+        }
+
+        [Fact]
+        public void UpdateFromTheCentralBankStoresTheServedRatesOnce()
+        {
+            using (SiteServer sites = new SiteServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"), 0))
+            {
+                sites.Start();
+                IWebProxy proxy = WebRequest.DefaultWebProxy;
+                WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", sites.Port);
+                try
+                {
+                    ICurrencyDB currencyDB = new CurrencyDB("Data Source=" + Path.Combine(_folder, "Fresh.sdf"));
+                    ((CurrencyDB)currencyDB).CreateDatabase();
+
+                    Assert.Equal(new DateTime(2010, 9, 30), currencyDB.UpdateCurrencyUSD_CBRF(new DateTime(2009, 10, 10), "USD"));
+                    Assert.Equal(new DateTime(2009, 10, 12), currencyDB.GetFirstDate("USD"));
+                    Assert.Equal(29.5152m, Math.Round(currencyDB.GetCurrencyCursFromDB("USD", new DateTime(2009, 10, 17)), 4));
+                    Assert.Equal(DateTime.MinValue, currencyDB.UpdateCurrencyUSD_CBRF(new DateTime(2009, 10, 10), "USD"));
+                }
+                finally
+                {
+                    WebRequest.DefaultWebProxy = proxy;
+                }
+            }
+        }
+    }
+}
