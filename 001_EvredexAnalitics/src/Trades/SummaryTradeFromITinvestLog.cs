@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Evredex.TestRobot;
-using Evredex.TestRobot.Strategies;
 using Evredex.Utils;
 
 namespace Evredex.Analytics.Trades

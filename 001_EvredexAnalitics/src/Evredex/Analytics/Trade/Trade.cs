@@ -374,7 +374,7 @@ namespace Evredex.Analytics.Trades
                 }
             }
 
-            this.AllPlus.DoTrades(this.NotClosed.List);
+            this.AllPlus.CreateFromSimple(this.NotClosed.List);
             this.Closed.DoTrades(backgroundWorker, this.NotClosed.List, 
                 clGlobalVarGeneral.FormAnalyticsSettings.bFIFO);
             this.TradesAnalyze.DoTrades(this.All.List, this.Closed.List);
