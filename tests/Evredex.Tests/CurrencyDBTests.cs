@@ -56,26 +56,37 @@ namespace Evredex.Tests
         [Fact]
         public void UpdateFromTheCentralBankStoresTheServedRatesOnce()
         {
-            using (SiteServer sites = new SiteServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"), 0))
+            using (new SitesProxy())
             {
-                sites.Start();
-                IWebProxy proxy = WebRequest.DefaultWebProxy;
-                WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", sites.Port);
-                try
-                {
-                    ICurrencyDB currencyDB = new CurrencyDB("Data Source=" + Path.Combine(_folder, "Fresh.sdf"));
-                    ((CurrencyDB)currencyDB).CreateDatabase();
+                ICurrencyDB currencyDB = new CurrencyDB("Data Source=" + Path.Combine(_folder, "Fresh.sdf"));
+                ((CurrencyDB)currencyDB).CreateDatabase();
 
-                    Assert.Equal(new DateTime(2010, 9, 30), currencyDB.UpdateCurrencyUSD_CBRF(new DateTime(2009, 10, 10), "USD"));
-                    Assert.Equal(new DateTime(2009, 10, 12), currencyDB.GetFirstDate("USD"));
-                    Assert.Equal(29.5152m, Math.Round(currencyDB.GetCurrencyCursFromDB("USD", new DateTime(2009, 10, 17)), 4));
-                    Assert.Equal(DateTime.MinValue, currencyDB.UpdateCurrencyUSD_CBRF(new DateTime(2009, 10, 10), "USD"));
-                }
-                finally
-                {
-                    WebRequest.DefaultWebProxy = proxy;
-                }
+                Assert.Equal(new DateTime(2010, 9, 30), currencyDB.UpdateCurrencyUSD_CBRF(new DateTime(2009, 10, 10), "USD"));
+                Assert.Equal(new DateTime(2009, 10, 12), currencyDB.GetFirstDate("USD"));
+                Assert.Equal(29.5152m, Math.Round(currencyDB.GetCurrencyCursFromDB("USD", new DateTime(2009, 10, 17)), 4));
+                Assert.Equal(DateTime.MinValue, currencyDB.UpdateCurrencyUSD_CBRF(new DateTime(2009, 10, 10), "USD"));
             }
+        }
+    }
+
+    /// <summary>
+    /// The site stand-in on a free port of 127.0.0.1, set as the proxy of every web request while it lives.
+    /// </summary>
+    public class SitesProxy : IDisposable
+    {
+        private readonly SiteServer _sites = new SiteServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"), 0);
+        private readonly IWebProxy _proxy = WebRequest.DefaultWebProxy;
+
+        public SitesProxy()
+        {
+            _sites.Start();
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", _sites.Port);
+        }
+
+        public void Dispose()
+        {
+            WebRequest.DefaultWebProxy = _proxy;
+            _sites.Dispose();
         }
     }
 }

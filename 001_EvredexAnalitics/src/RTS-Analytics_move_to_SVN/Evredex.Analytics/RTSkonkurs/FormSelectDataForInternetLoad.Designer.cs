@@ -4,9 +4,6 @@ using Log=Evredex.Log.LogClass;
 using System;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using Evredex.Analytics.Properties;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.Data;
 using Evredex.Currency;
 
 
@@ -18,9 +15,9 @@ namespace Evredex.Analytics.Outside.RTSkonkurs
 
         public void SetValuesToYear(currentYear curYear)
         {
-            if (curYear != currentYears)
+            if (curYear != selectedYear)
             {
-                currentYears = curYear;
+                selectedYear = curYear;
                 switch (curYear)
                 {
                     case currentYear.Y2009: comboBoxListStocks.Text = NameStock2009;
@@ -130,8 +127,8 @@ namespace Evredex.Analytics.Outside.RTSkonkurs
             "", "", "trader545", "trader546", "trader547", "trader548", "", "trader549", "", "",
             "trader550", "", "trader551", "", "trader552", "trader553", "trader554", "trader555", "trader556", "trader557",
             "trader558", "trader559", "trader560", "", "trader561", ""});
-                        dateTimeBegin.Value = new DateTime(2009, 10, 15);
-                        dateTimeEnds.Value = new DateTime(2009, 10, 15);
+                        dateTimePickerFrom.Value = new DateTime(2009, 10, 15);
+                        dateTimePickerTo.Value = new DateTime(2009, 10, 15);
                         break;
                     case currentYear.Y2010: comboBoxListStocks.Text = NameStock2010;
                         comboBoxListStocks.Items.Clear();
@@ -203,8 +200,8 @@ namespace Evredex.Analytics.Outside.RTSkonkurs
             "trader136", "", "trader861", "trader862", "", "", "", "", "trader863", "",
             "trader864", "trader865", "trader370", "", "trader866", "trader867", "", "trader868", "trader869", "trader870",
             "", "", "", "", "trader871"});
-                        dateTimeBegin.Value = new DateTime(2010, 9, 16);
-                        dateTimeEnds.Value = new DateTime(2010, 9, 16);
+                        dateTimePickerFrom.Value = new DateTime(2010, 9, 16);
+                        dateTimePickerTo.Value = new DateTime(2010, 9, 16);
                         break;
                 }
             }
