@@ -1,4 +1,4 @@
-// Stand-in for the web sites that Evredex Analytics asks and that can't be reached here (www.cbr.ru, www.investor.rts.ru, ...).
+// Stand-in for the web sites that Evredex Analytics asks and that can't be reached here (www.cbr.ru, www.investor.rts.ru, www.tradison.ru).
 // A small HTTP server on 127.0.0.1 that takes proxy-style requests (GET http://host/path HTTP/1.1): the program
 // keeps its real URLs and is pointed here by http_proxy (or WebRequest.DefaultWebProxy in a test).
 // Each site answers from the data files in Data/.
@@ -49,6 +49,7 @@ namespace Evredex.Stubs.Sites
             _Listener = new TcpListener(IPAddress.Loopback, port);
             _Sites["www.cbr.ru"] = new CbrSite(dataFolder).Answer;
             _Sites["www.investor.rts.ru"] = new RtsSite(dataFolder).Answer;
+            _Sites["www.tradison.ru"] = new SupportSite(dataFolder).Answer;
         }
 
         public int Port

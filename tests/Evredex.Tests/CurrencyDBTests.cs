@@ -70,15 +70,20 @@ namespace Evredex.Tests
     }
 
     /// <summary>
-    /// The site stand-in on a free port of 127.0.0.1, set as the proxy of every web request while it lives.
+    /// The site stand-in on a free port of 127.0.0.1, on a copy of its data, set as the proxy of every web request while it lives.
     /// </summary>
     public class SitesProxy : IDisposable
     {
-        private readonly SiteServer _sites = new SiteServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"), 0);
+        private readonly SiteServer _sites;
         private readonly IWebProxy _proxy = WebRequest.DefaultWebProxy;
+        public readonly string Data = Path.Combine(Path.GetTempPath(), "evredex-sites-" + Guid.NewGuid().ToString("N"));
 
         public SitesProxy()
         {
+            Directory.CreateDirectory(Data);
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data")))
+                File.Copy(file, Path.Combine(Data, Path.GetFileName(file)));
+            _sites = new SiteServer(Data, 0);
             _sites.Start();
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", _sites.Port);
         }
@@ -87,6 +92,7 @@ namespace Evredex.Tests
         {
             WebRequest.DefaultWebProxy = _proxy;
             _sites.Dispose();
+            Directory.Delete(Data, true);
         }
     }
 }
