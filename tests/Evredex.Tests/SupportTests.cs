@@ -22,7 +22,7 @@ namespace Evredex.Tests
                 timer.Interval = 50;
                 timer.Tick += delegate
                 {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && seen.Add(f)).ToList())
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && seen.Add(f)).ToList())
                     {
                         captions.Add(form.Text);
                         // Answered from the window's queue: a window the answer opens needs the timer's next ticks.

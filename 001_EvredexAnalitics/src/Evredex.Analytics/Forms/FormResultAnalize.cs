@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using Evredex.Analytics;
 using Evredex.Analytics.Trades;
@@ -19,7 +18,6 @@ using Evredex.Analytics.Utils.IO;
 using Evredex.Analytics.Outside.RTSkonkurs;
 using System.Reflection;
 using Evredex.Utils.Forms;
-using DevExpress.XtraGrid;
 
 namespace Evredex.Analytics.Forms
 {

@@ -26,6 +26,17 @@ namespace Evredex.Analytics.Forms
             bindingSourceInstr.DataSource = new RepositoryBindingList<FavInstr>(_repository);
         }
 
+        private void buttonAdd_Click(object sender, EventArgs e)
+        {
+            bindingSourceInstr.Add(new FavInstr());
+        }
+
+        private void buttonDelete_Click(object sender, EventArgs e)
+        {
+            if (bindingSourceInstr.Current != null)
+                bindingSourceInstr.RemoveCurrent();
+        }
+
         private void buttonOk_Click(object sender, EventArgs e)
         {
             dataGridViewInstr.EndEdit();
@@ -57,6 +68,8 @@ namespace Evredex.Analytics.Forms
         private System.ComponentModel.IContainer components;
         private DataGridView dataGridViewInstr;
         private BindingSource bindingSourceInstr;
+        private Button buttonAdd;
+        private Button buttonDelete;
         private Button buttonOk;
         private Button buttonCancel;
 
@@ -65,6 +78,8 @@ namespace Evredex.Analytics.Forms
             this.components = new System.ComponentModel.Container();
             this.dataGridViewInstr = new DataGridView();
             this.bindingSourceInstr = new BindingSource(this.components);
+            this.buttonAdd = new Button();
+            this.buttonDelete = new Button();
             this.buttonOk = new Button();
             this.buttonCancel = new Button();
             this.SuspendLayout();
@@ -76,6 +91,25 @@ namespace Evredex.Analytics.Forms
             this.dataGridViewInstr.Location = new System.Drawing.Point(8, 8);
             this.dataGridViewInstr.Name = "dataGridViewInstr";
             this.dataGridViewInstr.Size = new System.Drawing.Size(776, 400);
+            this.dataGridViewInstr.AllowUserToAddRows = false;
+            // 
+            // buttonAdd
+            // 
+            this.buttonAdd.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.buttonAdd.Location = new System.Drawing.Point(8, 416);
+            this.buttonAdd.Name = "buttonAdd";
+            this.buttonAdd.Size = new System.Drawing.Size(75, 25);
+            this.buttonAdd.Text = "Добавить";
+            this.buttonAdd.Click += new EventHandler(this.buttonAdd_Click);
+            // 
+            // buttonDelete
+            // 
+            this.buttonDelete.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.buttonDelete.Location = new System.Drawing.Point(89, 416);
+            this.buttonDelete.Name = "buttonDelete";
+            this.buttonDelete.Size = new System.Drawing.Size(75, 25);
+            this.buttonDelete.Text = "Удалить";
+            this.buttonDelete.Click += new EventHandler(this.buttonDelete_Click);
             // 
             // buttonOk
             // 
@@ -101,6 +135,8 @@ namespace Evredex.Analytics.Forms
             this.CancelButton = this.buttonCancel;
             this.ClientSize = new System.Drawing.Size(792, 449);
             this.Controls.Add(this.dataGridViewInstr);
+            this.Controls.Add(this.buttonAdd);
+            this.Controls.Add(this.buttonDelete);
             this.Controls.Add(this.buttonOk);
             this.Controls.Add(this.buttonCancel);
             this.Name = "FormSymbolDetailSettings";
