@@ -26,6 +26,18 @@ namespace Evredex.Analytics.Forms
             bindingSourceInstr.DataSource = new RepositoryBindingList<FavInstr>(_repository);
         }
 
+        // FavInstr сообщает об изменении некоторых полей без имени поля, и список тогда пересоздает строку
+        // прямо во время правки: пока ячейка правится, список об изменениях не сообщает.
+        private void dataGridViewInstr_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            bindingSourceInstr.RaiseListChangedEvents = false;
+        }
+
+        private void dataGridViewInstr_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            bindingSourceInstr.RaiseListChangedEvents = true;
+        }
+
         private void buttonAdd_Click(object sender, EventArgs e)
         {
             bindingSourceInstr.Add(new FavInstr());
@@ -92,6 +104,8 @@ namespace Evredex.Analytics.Forms
             this.dataGridViewInstr.Name = "dataGridViewInstr";
             this.dataGridViewInstr.Size = new System.Drawing.Size(776, 400);
             this.dataGridViewInstr.AllowUserToAddRows = false;
+            this.dataGridViewInstr.CellBeginEdit += new DataGridViewCellCancelEventHandler(this.dataGridViewInstr_CellBeginEdit);
+            this.dataGridViewInstr.CellEndEdit += new DataGridViewCellEventHandler(this.dataGridViewInstr_CellEndEdit);
             // 
             // buttonAdd
             // 
