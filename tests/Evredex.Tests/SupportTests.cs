@@ -72,7 +72,7 @@ namespace Evredex.Tests
                 Assert.Equal(new[] { "Сообщение разработчикам", "Сообщение отправлено" }, Windows.Answer(send.ShowWindow, Write("Нужен экспорт в Excel")));
 
                 string listed = null;
-                Windows.Answer(new clMessager(Support, "Evredex Analytics").ShowMessagerWindow, f => listed = Windows.Text(f, "textMessages"));
+                Windows.Answer(new clMessager(Support, "Evredex Analytics").ShowMessagerWindow, f => listed = Windows.Text(f, "textBoxText"));
                 Assert.Contains("Вышла версия 1.1.0", listed);
                 Assert.Contains("(1.0.0): Нужен экспорт в Excel", listed);
                 Assert.Equal(2, listed.Split('\n').Length);

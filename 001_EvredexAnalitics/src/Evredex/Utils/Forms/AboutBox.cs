@@ -50,18 +50,26 @@ namespace Evredex.Utils.Forms
         public static void ShowHistory(string title, string fileName)
         {
             fileName = fileName.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+            ShowText(title, System.IO.File.Exists(fileName)
+                ? System.IO.File.ReadAllText(fileName)
+                : "Нет файла " + fileName);
+        }
+
+        /// <summary>
+        /// Окно с текстом только для чтения
+        /// </summary>
+        internal static void ShowText(string title, string text)
+        {
             using (Form form = new Form())
             {
-                TextBox textHistory = new TextBox();
-                textHistory.Name = "textHistory";
-                textHistory.Multiline = true;
-                textHistory.ReadOnly = true;
-                textHistory.ScrollBars = ScrollBars.Vertical;
-                textHistory.Dock = DockStyle.Fill;
-                textHistory.Text = System.IO.File.Exists(fileName)
-                    ? System.IO.File.ReadAllText(fileName).Replace("\r\n", "\n").Replace("\n", Environment.NewLine)
-                    : "Нет файла " + fileName;
-                form.Controls.Add(textHistory);
+                TextBox textBoxText = new TextBox();
+                textBoxText.Name = "textBoxText";
+                textBoxText.Multiline = true;
+                textBoxText.ReadOnly = true;
+                textBoxText.ScrollBars = ScrollBars.Vertical;
+                textBoxText.Dock = DockStyle.Fill;
+                textBoxText.Text = text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
+                form.Controls.Add(textBoxText);
                 form.Text = title;
                 form.ClientSize = new Size(500, 350);
                 form.StartPosition = FormStartPosition.CenterParent;

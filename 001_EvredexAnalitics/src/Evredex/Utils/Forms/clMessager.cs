@@ -39,21 +39,7 @@ namespace Evredex.Utils.Forms
                 return;
             }
 
-            using (Form form = new Form())
-            {
-                TextBox textMessages = new TextBox();
-                textMessages.Name = "textMessages";
-                textMessages.Multiline = true;
-                textMessages.ReadOnly = true;
-                textMessages.ScrollBars = ScrollBars.Vertical;
-                textMessages.Dock = DockStyle.Fill;
-                textMessages.Text = messages.Replace("\n", Environment.NewLine);
-                form.Controls.Add(textMessages);
-                form.Text = "Сообщения " + _programName;
-                form.ClientSize = new System.Drawing.Size(500, 300);
-                form.StartPosition = FormStartPosition.CenterParent;
-                form.ShowDialog();
-            }
+            History.ShowText("Сообщения " + _programName, messages);
         }
     }
 
