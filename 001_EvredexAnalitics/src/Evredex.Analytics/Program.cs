@@ -49,7 +49,6 @@ namespace Evredex.Analytics
 
             clGlobalVarGeneral.HistorycalData = new clHistorycalData(
                 Path.Combine(Application.StartupPath, ConfigurationManager.AppSettings["HistorycalDataPath"]));
-            clGlobalVarGeneral.FormAnalyticsSettings = new FormAnalyticsSettings();
             sSupportPath = ConfigurationManager.AppSettings["SupportPath"];
 
             Application.Run(new FormResultAnalize());

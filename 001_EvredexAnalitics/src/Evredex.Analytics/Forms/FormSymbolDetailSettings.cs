@@ -15,14 +15,9 @@ namespace Evredex.Analytics.Forms
         private FavoriteInstrumentRepository _repository;
 
         public FormSymbolDetailSettings()
-            : this(clGlobalVarGeneral.InstrumentsDB.ConnectionString)
-        {
-        }
-
-        internal FormSymbolDetailSettings(string connectionString)
         {
             InitializeComponent();
-            _repository = new FavoriteInstrumentRepository(connectionString);
+            _repository = new FavoriteInstrumentRepository(clGlobalVarGeneral.InstrumentsDB.ConnectionString);
             bindingSourceInstr.DataSource = new RepositoryBindingList<FavInstr>(_repository);
         }
 
