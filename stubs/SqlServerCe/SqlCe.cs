@@ -327,8 +327,7 @@ namespace System.Data.SqlServerCe
 
         public override DateTime GetDateTime(int ordinal)
         {
-            object value = _Inner.GetValue(ordinal);
-            return value is DateTime ? (DateTime)value : DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture);
+            return DateParts.ToDateTime(_Inner.GetValue(ordinal));
         }
 
         public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length)
