@@ -1,6 +1,7 @@
-// Stand-in for the web sites that Evredex Analytics asks and that can't be reached here (www.cbr.ru, www.investor.rts.ru, www.tradison.ru).
+// Stand-in for the web sites that Evredex Analytics asks and that can't be reached here: www.cbr.ru and the support site.
 // A small HTTP server on 127.0.0.1 that takes proxy-style requests (GET http://host/path HTTP/1.1): the program
 // keeps its real URLs and is pointed here by http_proxy (or WebRequest.DefaultWebProxy in a test).
+// The support site is this server itself (the setting SupportPath points at 127.0.0.1), asked directly or through the proxy.
 // Each site answers from the data files in Data/.
 using System;
 using System.Collections.Generic;
@@ -48,8 +49,7 @@ namespace Evredex.Stubs.Sites
         {
             _Listener = new TcpListener(IPAddress.Loopback, port);
             _Sites["www.cbr.ru"] = new CbrSite(dataFolder).Answer;
-            _Sites["www.investor.rts.ru"] = new RtsSite(dataFolder).Answer;
-            _Sites["www.tradison.ru"] = new SupportSite(dataFolder).Answer;
+            _Sites["127.0.0.1"] = new SupportSite(dataFolder).Answer;
         }
 
         public int Port

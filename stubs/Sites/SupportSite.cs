@@ -1,6 +1,6 @@
-// Stand-in for the support site of www.tradison.ru (/support/): the latest version of a program with its download
-// address (Data/support-version.txt), the messages it holds (Data/support-messages.txt), and messages posted to it,
-// which are appended to that file.
+// Stand-in for the program's support site (/support/ on 127.0.0.1, the setting SupportPath): the latest version of a
+// program with its download address (Data/support-version.txt), the messages it holds (Data/support-messages.txt),
+// and messages posted to it, which are appended to that file.
 using System;
 using System.IO;
 using System.Linq;

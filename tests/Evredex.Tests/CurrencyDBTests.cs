@@ -70,7 +70,8 @@ namespace Evredex.Tests
     }
 
     /// <summary>
-    /// The site stand-in on a free port of 127.0.0.1, on a copy of its data, set as the proxy of every web request while it lives.
+    /// The site stand-in on a port of 127.0.0.1 (a free one when none is given), on a copy of its data, set as the proxy of every
+    /// web request while it lives.
     /// </summary>
     public class SitesProxy : IDisposable
     {
@@ -78,12 +79,12 @@ namespace Evredex.Tests
         private readonly IWebProxy _proxy = WebRequest.DefaultWebProxy;
         public readonly string Data = Path.Combine(Path.GetTempPath(), "evredex-sites-" + Guid.NewGuid().ToString("N"));
 
-        public SitesProxy()
+        public SitesProxy(int port = 0)
         {
             Directory.CreateDirectory(Data);
             foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data")))
                 File.Copy(file, Path.Combine(Data, Path.GetFileName(file)));
-            _sites = new SiteServer(Data, 0);
+            _sites = new SiteServer(Data, port);
             _sites.Start();
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", _sites.Port);
         }

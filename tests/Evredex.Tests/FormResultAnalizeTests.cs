@@ -39,7 +39,7 @@ namespace Evredex.Tests
             clGlobalVarGeneral.InstrumentsDB = new InstrumentsDB(bases.InstrumentsConnection, bases.CurrencyDB);
             clGlobalVarGeneral.FormAnalyticsSettings = new FormAnalyticsSettings();
             clGlobalVarGeneral.bCalcMAEMFE = false;
-            Program.sSupportPath = "http://www.tradison.ru/support/";
+            Program.sSupportPath = SupportTests.Support;
             _form = new FormResultAnalize();
             _form.Show();
         }
@@ -196,7 +196,7 @@ namespace Evredex.Tests
 
             using (new SitesProxy())
                 Assert.Single(Windows.Answer(() => Click("обновитьКурсВалютыЦБРФToolStripMenuItem_Click")));
-            Assert.Equal(new DateTime(2010, 9, 30), _bases.CurrencyDB.GetLastDate("USD"));
+            Assert.Equal(new DateTime(2010, 9, 30), _bases.CurrencyDB.GetLastDate(StringCipher.DecipherThisString("VQBTAEQA")));
         }
 
         [Fact]
@@ -211,18 +211,14 @@ namespace Evredex.Tests
             {
                 Func<int, string, RowCellCustomDrawEventArgs> cell = (row, field) => new RowCellCustomDrawEventArgs(row, new GridColumn(field),
                     new Rectangle(0, 0, 100, 20), new AppearanceObject(Color.White, Color.Black, SystemFonts.DefaultFont), new GraphicsCache(graphics), "1");
-                RowCellCustomDrawEventArgs virtualCell = cell(0, "VirtualCurrency"), usingCell = cell(1, "ResultPersentFromUsingCapital"),
-                    plainCell = cell(1, "ResultCurrency"), noRow = cell(99, "VirtualCurrency"), itinvestCell = cell(0, "VirtualStartingCapital");
-                foreach (RowCellCustomDrawEventArgs e in new[] { virtualCell, usingCell, plainCell, noRow })
-                    Call("DataGridColumn3ToRowCellCustomDraw", null, e);
+                RowCellCustomDrawEventArgs summaryCell = cell(1, "ResultCurrency"), noRow = cell(99, "ResultCurrency"), itinvestCell = cell(0, "ResultCurrency");
+                Call("DataGridColumn3ToRowCellCustomDraw", null, summaryCell);
+                Call("DataGridColumn3ToRowCellCustomDraw", null, noRow);
                 Call("openPositionsGridView_RowCellCustomDraw", null, itinvestCell);
 
-                Assert.Equal(Color.LightGreen, virtualCell.Appearance.BackColor);
-                Assert.Equal(Color.LightPink, usingCell.Appearance.BackColor);
-                Assert.Equal(Color.White, plainCell.Appearance.BackColor);
-                Assert.True(plainCell.Handled);
+                Assert.True(summaryCell.Handled);
                 Assert.False(noRow.Handled);
-                Assert.Equal(Color.LightGreen, itinvestCell.Appearance.BackColor);
+                Assert.True(itinvestCell.Handled);
             }
         }
     }

@@ -47,12 +47,13 @@ namespace Evredex.Tests
 
     public class SupportTests
     {
-        private const string Support = "http://www.tradison.ru/support/";
+        // The program's setting SupportPath: the support site's stand-in, asked directly (Mono sends no loopback request through a proxy).
+        internal const string Support = "http://127.0.0.1:8118/support/";
 
         [Fact]
         public void UpdateCheckReportsANewerVersionAndTheCurrentOne()
         {
-            using (new SitesProxy())
+            using (new SitesProxy(new Uri(Support).Port))
             {
                 Assert.Equal(new[] { "Доступна новая версия" },
                     Windows.Answer(() => clUtils.UpdateProgram(Support, "1.0.0", "Загрузить версию {0}?", true)));
@@ -65,7 +66,7 @@ namespace Evredex.Tests
         [Fact]
         public void SentMessageIsListedAndAnEmptyOneIsNotSent()
         {
-            using (new SitesProxy())
+            using (new SitesProxy(new Uri(Support).Port))
             {
                 clSendMessage send = new clSendMessage(Support, "Evredex Analytics", "1.0.0");
                 Assert.Equal(new[] { "Сообщение разработчикам", "Сообщение не отправлено" }, Windows.Answer(send.ShowWindow, Write("  ")));

@@ -83,10 +83,10 @@ namespace Evredex.Analytics.Forms
             this.pw = new MenuStrip();
             this.pw.Name = "pw";
             this.pw.Items.AddRange(new ToolStripItem[] {
-                NewMenuItem("Данные", null,
-                    NewMenuItem("Загрузить", null,
-                        NewMenuItem("Файл", null,
-                            NewMenuItem("Новые", new System.EventHandler(this.tsmIVTrader16Import_Click)),
+                NewMenuItem("Сделки", null,
+                    NewMenuItem("Импорт", null,
+                        NewMenuItem("Текстовый файл", null,
+                            NewMenuItem("Открыть", new System.EventHandler(this.tsmIVTrader16Import_Click)),
                             this.lf,
                             NewMenuItem("Перезагрузить", new System.EventHandler(this.tsmLoad_Click))),
                         this.nd),

@@ -59,7 +59,7 @@ namespace Evredex.Analytics.Forms
         {
             CreateCharts(og.SelectedIndex, pq.SelectedIndex, DSTrades.List);
 
-            pr.ChartAreas[0].AxisY.LabelStyle.Format = TextHelper.DecodeBase64Unicode("TgAwAA==");
+            pr.ChartAreas[0].AxisY.LabelStyle.Format = StringCipher.DecipherThisString("TgAwAA==");
 
             if (pq.SelectedIndex == 0)
             {
@@ -71,7 +71,7 @@ namespace Evredex.Analytics.Forms
                 pr.ChartAreas[0].AxisX.LabelStyle.Angle = 0;
                 pr.ChartAreas[0].AxisX.ScaleView.MinSize = 0;
                 pr.ChartAreas[0].AxisX.LabelStyle.IntervalType = DateTimeIntervalType.Number;
-                pr.ChartAreas[0].AxisX.LabelStyle.Format = TextHelper.DecodeBase64Unicode("RwA=");
+                pr.ChartAreas[0].AxisX.LabelStyle.Format = StringCipher.DecipherThisString("RwA=");
 
                 cbFormatTime_SelectedIndexChanged(null, null);
             }
@@ -84,7 +84,7 @@ namespace Evredex.Analytics.Forms
                 pr.Series[0].XValueType = ChartValueType.Date;
                 pr.ChartAreas[0].AxisX.LabelStyle.Angle = 0;
                 pr.ChartAreas[0].AxisX.LabelStyle.IntervalType = DateTimeIntervalType.Days;
-                pr.ChartAreas[0].AxisX.LabelStyle.Format = TextHelper.DecodeBase64Unicode("ZAA=");
+                pr.ChartAreas[0].AxisX.LabelStyle.Format = StringCipher.DecipherThisString("ZAA=");
             }
         }
 
@@ -163,7 +163,7 @@ namespace Evredex.Analytics.Forms
 
         private void tsReset_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show(clGlobalVariable.BasicLang.Data[510], TextHelper.DecodeBase64Unicode("HwQ+BDQEQgQyBDUEQAQ2BDQENQQ9BDgENQQ="),
+            if (MessageBox.Show(clGlobalVariable.BasicLang.Data[510], StringCipher.DecipherThisString("HwQ+BDQEQgQyBDUEQAQ2BDQENQQ9BDgENQQ="),
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 ResetForm();
@@ -235,8 +235,8 @@ namespace Evredex.Analytics.Forms
                 CalculateData();
             }
             else
-                MessageBox.Show(TextHelper.DecodeBase64Unicode("HQQ1BDIEPgQ3BDwEPgQ2BD0EPgQgAD8ENQRABDUENwQwBDMEQARDBDcEOARMBCAAQgRABDUEOQQ0BEsEIAA4BDcEIABEBDAEOQQ7BDAELAAgAEIELgA6BC4AIAA/BD4EQQQ7BDUENAQ9BE8ETwQgADcEMAQzBEAEQwQ3BDoEMAQgADEESwQ7BDAEIAA9BDUEIAA4BDcEIAAUBDAEPQQ9BEsENQQtAD4AFwQwBDMEQARDBDcEOARCBEwELQA+ACQEMAQ5BDsELQA+AB0EPgQyBEsENQQ="),
-                    TextHelper.DecodeBase64Unicode(""), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(StringCipher.DecipherThisString("HQQ1BDIEPgQ3BDwEPgQ2BD0EPgQgAD8ENQRABDUENwQwBDMEQARDBDcEOARMBCAAQgRABDUEOQQ0BEsEIAA4BDcEIABEBDAEOQQ7BDAELAAgAEIELgA6BC4AIAA/BD4EQQQ7BDUENAQ9BE8ETwQgADcEMAQzBEAEQwQ3BDoEMAQgADEESwQ7BDAEIAA9BDUEIAA4BDcEIAAUBDAEPQQ9BEsENQQtAD4AFwQwBDMEQARDBDcEOARCBEwELQA+ACQEMAQ5BDsELQA+AB0EPgQyBEsENQQ="),
+                    StringCipher.DecipherThisString(""), MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         private void tsmAbout_Click(object sender, EventArgs e)
@@ -256,11 +256,11 @@ namespace Evredex.Analytics.Forms
             try
             {
                 DateTime res = clGlobalVarGeneral.CurrencyDB.UpdateCurrencyUSD_CBRF(new DateTime(2000, 1, 1),
-                                                                      TextHelper.DecodeBase64Unicode("VQBTAEQA"));
+                                                                      StringCipher.DecipherThisString("VQBTAEQA"));
                 string messageBoxText;
                 if (res != DateTime.MinValue)
                 {
-                    messageBoxText = TextHelper.DecodeBase64Unicode("GgRDBEAEQQQgADQEPgQ7BDsEMARABDAEIAA+BDEEPQQ+BDIEOwQ1BD0E");
+                    messageBoxText = StringCipher.DecipherThisString("GgRDBEAEQQQgADQEPgQ7BDsEMARABDAEIAA+BDEEPQQ+BDIEOwQ1BD0E");
                 }
                 else
                 {
@@ -268,16 +268,16 @@ namespace Evredex.Analytics.Forms
                 }
 
                 messageBoxText = messageBoxText + Environment.NewLine +
-                TextHelper.DecodeBase64Unicode("GARBBD8EPgQ7BEwENwRDBE4EQgRBBE8EIAA6BEMEQARBBEsEIAA0BD4EOwQ7BDAEQAQwBCAAQQQgAA==") +
-                clGlobalVarGeneral.CurrencyDB.GetFirstDate(TextHelper.DecodeBase64Unicode("VQBTAEQA")).ToShortDateString() + TextHelper.DecodeBase64Unicode("IAA/BD4EIAA=") +
-                clGlobalVarGeneral.CurrencyDB.GetLastDate(TextHelper.DecodeBase64Unicode("VQBTAEQA")).ToShortDateString();
+                StringCipher.DecipherThisString("GARBBD8EPgQ7BEwENwRDBE4EQgRBBE8EIAA6BEMEQARBBEsEIAA0BD4EOwQ7BDAEQAQwBCAAQQQgAA==") +
+                clGlobalVarGeneral.CurrencyDB.GetFirstDate(StringCipher.DecipherThisString("VQBTAEQA")).ToShortDateString() + StringCipher.DecipherThisString("IAA/BD4EIAA=") +
+                clGlobalVarGeneral.CurrencyDB.GetLastDate(StringCipher.DecipherThisString("VQBTAEQA")).ToShortDateString();
 
                 MessageBox.Show(messageBoxText, "", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)
             {
-                clGlobalVarGeneral.Logger.WriteLog(TraceEventType.Error, 0, TextHelper.DecodeBase64Unicode("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgAD4EMQQ9BD4EMgQ7BDUEPQQ4BDgEIAA6BEMEQARBBDAEIAA0BD4EOwQ7BDAEQAQwBCAA") + ex.Message);
-                MessageBox.Show(TextHelper.DecodeBase64Unicode("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgAD4EMQQ9BD4EMgQ7BDUEPQQ4BDgEIAA6BEMEQARBBDAEIAA0BD4EOwQ7BDAEQAQwBC4AIAA=") + ex.Message, "",
+                clGlobalVarGeneral.Logger.WriteLog(TraceEventType.Error, 0, StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgAD4EMQQ9BD4EMgQ7BDUEPQQ4BDgEIAA6BEMEQARBBDAEIAA0BD4EOwQ7BDAEQAQwBCAA") + ex.Message);
+                MessageBox.Show(StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgAD4EMQQ9BD4EMgQ7BDUEPQQ4BDgEIAA6BEMEQARBBDAEIAA0BD4EOwQ7BDAEQAQwBC4AIAA=") + ex.Message, "",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
@@ -304,11 +304,11 @@ namespace Evredex.Analytics.Forms
         {
             if (e.Cancelled)
             {
-                MessageBox.Show(TextHelper.DecodeBase64Unicode(""));
+                MessageBox.Show(StringCipher.DecipherThisString(""));
             }
             else if (e.Error != null)
             {
-                MessageBox.Show(string.Format(TextHelper.DecodeBase64Unicode("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgADQEMAQ9BD0ESwRFBCAAQQQgAEEEMAQ5BEIEMAQgACAEIgQhBDoAIAB7ADAAfQA="), e.Error.Message));
+                MessageBox.Show(string.Format(StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgADQEMAQ9BD0ESwRFBCAAQQQgAEEEMAQ5BEIEMAQgACAEIgQhBDoAIAB7ADAAfQA="), e.Error.Message));
             }
         }
 
@@ -327,10 +327,10 @@ namespace Evredex.Analytics.Forms
                         if (su)
                             break;
 
-                        SetTextToStaus(TextHelper.DecodeBase64Unicode("FwQwBDMEQARDBDcEOgQwBCAAQQQ0BDUEOwQ+BDoEIABBBCAAQQQwBDkEQgQwBCAAIAQiBCEEOgAgAA==") + ta.Nick + TextHelper.DecodeBase64Unicode("IAA3BDAEIAA=") + j.ToShortDateString() + TextHelper.DecodeBase64Unicode("LgAuAC4A"), Cursors.Default);
+                        SetTextToStaus(StringCipher.DecipherThisString("FwQwBDMEQARDBDcEOgQwBCAAQQQ0BDUEOwQ+BDoEIABBBCAAQQQwBDkEQgQwBCAAIAQiBCEEOgAgAA==") + ta.Nick + StringCipher.DecipherThisString("IAA3BDAEIAA=") + j.ToShortDateString() + StringCipher.DecipherThisString("LgAuAC4A"), Cursors.Default);
 
 
-                        urlSK_ReportDay = TextHelper.DecodeBase64Unicode("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAGkAbgB2AGUAcwB0AG8AcgAuAHIAdABzAC4AcgB1AC8AcgB1AC8AcwB0AGEAdABpAHMAdABpAGMAcwAvADIAMAAwADkALwA/AGEAYwB0AD0AZABlAGEAbABzACYAbgBpAGMAawA9AA==") + ta.Nick + TextHelper.DecodeBase64Unicode("") + j.Year.ToString() + j.Month.ToString(TextHelper.DecodeBase64Unicode("MAAwAA==")) + j.Day.ToString(TextHelper.DecodeBase64Unicode("MAAwAA=="));
+                        urlSK_ReportDay = StringCipher.DecipherThisString("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAGkAbgB2AGUAcwB0AG8AcgAuAHIAdABzAC4AcgB1AC8AcgB1AC8AcwB0AGEAdABpAHMAdABpAGMAcwAvADIAMAAwADkALwA/AGEAYwB0AD0AZABlAGEAbABzACYAbgBpAGMAawA9AA==") + ta.Nick + StringCipher.DecipherThisString("") + j.Year.ToString() + j.Month.ToString(StringCipher.DecipherThisString("MAAwAA==")) + j.Day.ToString(StringCipher.DecipherThisString("MAAwAA=="));
 
                         qb.RunWorkerAsync(urlSK_ReportDay);
                         while (qb.IsBusy)
@@ -353,10 +353,10 @@ namespace Evredex.Analytics.Forms
                 }
                 catch (Exception er)
                 {
-                    MessageBox.Show(TextHelper.DecodeBase64Unicode("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + Environment.NewLine + er.Message);
+                    MessageBox.Show(StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + Environment.NewLine + er.Message);
                     SetTextToStaus("", Cursors.Default);
                     pw.Enabled = true;
-                    clGlobalVarGeneral.Logger.WriteLog(TraceEventType.Error, TextHelper.DecodeBase64Unicode("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + er.Message);
+                    clGlobalVarGeneral.Logger.WriteLog(TraceEventType.Error, StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + er.Message);
                 }
                 CalculateData();
 
@@ -379,10 +379,10 @@ namespace Evredex.Analytics.Forms
                         if (su)
                             break;
 
-                        SetTextToStaus(TextHelper.DecodeBase64Unicode("FwQwBDMEQARDBDcEOgQwBCAAQQQ0BDUEOwQ+BDoEIABBBCAAQQQwBDkEQgQwBCAAIAQiBCEEOgAgAA==") + ta.Nick + TextHelper.DecodeBase64Unicode("IAA3BDAEIAA=") + j.ToShortDateString() + TextHelper.DecodeBase64Unicode("LgAuAC4A"), Cursors.Default);
+                        SetTextToStaus(StringCipher.DecipherThisString("FwQwBDMEQARDBDcEOgQwBCAAQQQ0BDUEOwQ+BDoEIABBBCAAQQQwBDkEQgQwBCAAIAQiBCEEOgAgAA==") + ta.Nick + StringCipher.DecipherThisString("IAA3BDAEIAA=") + j.ToShortDateString() + StringCipher.DecipherThisString("LgAuAC4A"), Cursors.Default);
 
 
-                        urlSK_ReportDay = TextHelper.DecodeBase64Unicode("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAGkAbgB2AGUAcwB0AG8AcgAuAHIAdABzAC4AcgB1AC8AcgB1AC8AcwB0AGEAdABpAHMAdABpAGMAcwAvADIAMAAxADAALwA/AGEAYwB0AD0AZABlAGEAbABzACYAbgBpAGMAawA9AA==") + ta.Nick + TextHelper.DecodeBase64Unicode("") + j.Year.ToString() + j.Month.ToString(TextHelper.DecodeBase64Unicode("MAAwAA==")) + j.Day.ToString(TextHelper.DecodeBase64Unicode("MAAwAA=="));
+                        urlSK_ReportDay = StringCipher.DecipherThisString("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAGkAbgB2AGUAcwB0AG8AcgAuAHIAdABzAC4AcgB1AC8AcgB1AC8AcwB0AGEAdABpAHMAdABpAGMAcwAvADIAMAAxADAALwA/AGEAYwB0AD0AZABlAGEAbABzACYAbgBpAGMAawA9AA==") + ta.Nick + StringCipher.DecipherThisString("") + j.Year.ToString() + j.Month.ToString(StringCipher.DecipherThisString("MAAwAA==")) + j.Day.ToString(StringCipher.DecipherThisString("MAAwAA=="));
 
 
                         qb.RunWorkerAsync(urlSK_ReportDay);
@@ -406,10 +406,10 @@ namespace Evredex.Analytics.Forms
                 }
                 catch (Exception er)
                 {
-                    MessageBox.Show(TextHelper.DecodeBase64Unicode("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + Environment.NewLine + er.Message);
+                    MessageBox.Show(StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + Environment.NewLine + er.Message);
                     SetTextToStaus("", Cursors.Default);
                     pw.Enabled = true;
-                    clGlobalVarGeneral.Logger.WriteLog(TraceEventType.Error, TextHelper.DecodeBase64Unicode("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + er.Message);
+                    clGlobalVarGeneral.Logger.WriteLog(TraceEventType.Error, StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + er.Message);
                 }
                 CalculateData();
 
@@ -424,12 +424,12 @@ namespace Evredex.Analytics.Forms
 
         private void forumToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start(TextHelper.DecodeBase64Unicode("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAHQAcgBhAGQAaQBzAG8AbgAuAHIAdQAvAGYAbwByAHUAbQBzAG0AZgAvAGkAbgBkAGUAeAAuAHAAaABwAA=="));
+            Process.Start(StringCipher.DecipherThisString("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAHQAcgBhAGQAaQBzAG8AbgAuAHIAdQAvAGYAbwByAHUAbQBzAG0AZgAvAGkAbgBkAGUAeAAuAHAAaABwAA=="));
         }
 
         private void historyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            History.ShowHistory(TextHelper.DecodeBase64Unicode("") + Application.ProductName, Application.StartupPath + TextHelper.DecodeBase64Unicode("XABIAGkAcwB0AG8AcgB5AC4AdAB4AHQA"));
+            History.ShowHistory(StringCipher.DecipherThisString("") + Application.ProductName, Application.StartupPath + StringCipher.DecipherThisString("XABIAGkAcwB0AG8AcgB5AC4AdAB4AHQA"));
         }
 
         private void settingsToolStripMenuItem_Click(object sender, EventArgs e)
@@ -466,11 +466,11 @@ namespace Evredex.Analytics.Forms
             if (row != null)
             {
                 Rectangle r = e.Bounds;
-                if (e.Column.FieldName.Substring(0, 3) == TextHelper.DecodeBase64Unicode("VgBpAHIA"))
+                if (e.Column.FieldName.Substring(0, 3) == StringCipher.DecipherThisString("VgBpAHIA"))
                 {
                     e.Appearance.BackColor = Color.LightGreen;
                 }
-                if (e.Column.FieldName == TextHelper.DecodeBase64Unicode("UgBlAHMAdQBsAHQAUABlAHIAcwBlAG4AdABGAHIAbwBtAFUAcwBpAG4AZwBDAGEAcABpAHQAYQBsAA=="))
+                if (e.Column.FieldName == StringCipher.DecipherThisString("UgBlAHMAdQBsAHQAUABlAHIAcwBlAG4AdABGAHIAbwBtAFUAcwBpAG4AZwBDAGEAcABpAHQAYQBsAA=="))
                 {
                     e.Appearance.BackColor = Color.LightPink;
                 }
@@ -486,11 +486,11 @@ namespace Evredex.Analytics.Forms
             if (row != null)
             {
                 Rectangle r = e.Bounds;
-                if (e.Column.FieldName.Substring(0, 3) == TextHelper.DecodeBase64Unicode("VgBpAHIA"))
+                if (e.Column.FieldName.Substring(0, 3) == StringCipher.DecipherThisString("VgBpAHIA"))
                 {
                     e.Appearance.BackColor = Color.LightGreen;
                 }
-                if (e.Column.FieldName == TextHelper.DecodeBase64Unicode("UgBlAHMAdQBsAHQAUABlAHIAcwBlAG4AdABGAHIAbwBtAFUAcwBpAG4AZwBDAGEAcABpAHQAYQBsAA=="))
+                if (e.Column.FieldName == StringCipher.DecipherThisString("UgBlAHMAdQBsAHQAUABlAHIAcwBlAG4AdABGAHIAbwBtAFUAcwBpAG4AZwBDAGEAcABpAHQAYQBsAA=="))
                 {
                     e.Appearance.BackColor = Color.LightPink;
                 }

@@ -21,8 +21,8 @@ namespace Evredex.Analytics.Forms
             bindingSourceInstr.DataSource = new RepositoryBindingList<FavInstr>(_repository);
         }
 
-        // FavInstr сообщает об изменении некоторых полей без имени поля, и список тогда пересоздает строку
-        // прямо во время правки: пока ячейка правится, список об изменениях не сообщает.
+        // FavInstr сообщает об изменении полей под именем из StringDecoder, не под именем поля, и список тогда
+        // пересоздает строку прямо во время правки: пока ячейка правится, список об изменениях не сообщает.
         private void dataGridViewInstr_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
             bindingSourceInstr.RaiseListChangedEvents = false;

@@ -54,7 +54,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _LongCode = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ShortCode = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("UwBoAG8AcgB0AEMAbwBkAGUA"));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text("UwBoAG8AcgB0AEMAbwBkAGUA"));
                 }
             }
         }
@@ -90,7 +90,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _DateFrom = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("RABhAHQAZQBGAHIAbwBtAA=="));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text("RABhAHQAZQBGAHIAbwBtAA=="));
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _StepOfPrice = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("UwB0AGUAcABPAGYAUAByAGkAYwBlAA=="));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text("UwB0AGUAcABPAGYAUAByAGkAYwBlAA=="));
                 }
             }
         }
@@ -126,7 +126,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _CostStepOfPrice = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("QwBvAHMAdABTAHQAZQBwAE8AZgBQAHIAaQBjAGUA"));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text("QwBvAHMAdABTAHQAZQBwAE8AZgBQAHIAaQBjAGUA"));
                 }
             }
         }
@@ -144,7 +144,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _CurrencyStepOfPrice = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
                 }
             }
         }
@@ -162,7 +162,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ComisBirga = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
                 }
             }
         }
@@ -180,7 +180,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ComisBirgaS = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
                 }
             }
         }
@@ -198,7 +198,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ComisBroker = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
                 }
             }
         }
@@ -216,7 +216,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ComisBrokerS = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode(""));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text(""));
                 }
             }
         }
@@ -234,7 +234,7 @@ namespace Evredex.Instruments.Entities
                 {
                     SendPropertyChanging();
                     _ID = value;
-                    SendPropertyChanged(TextHelper.DecodeBase64Unicode("SQBEAA=="));
+                    SendPropertyChanged(StringDecoder.DecodeBase64Text("SQBEAA=="));
                 }
             }
         }
