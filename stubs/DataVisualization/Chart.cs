@@ -1,7 +1,7 @@
 // Stand-in for System.Windows.Forms.DataVisualization.Charting.Chart: Mono's throws NotImplementedException as soon as
 // a Series or ChartArea is added. A plain Chart with the members Evredex Analytics uses; it draws the points of each
 // series as a line, with the first and last X labels (the points' AxisLabel, or the X value in the axis' format)
-// and the lowest and highest Y values.
+// and the lowest and highest Y values. It redraws itself when the points of a series are cleared, added or relabelled.
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
@@ -16,14 +16,46 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class DataPoint
     {
+        private string _AxisLabel;
+        internal DataPointCollection Owner;
+
         public double XValue { get; set; }
         public double[] YValues { get; set; }
-        public string AxisLabel { get; set; }
         public object Tag { get; set; }
+
+        public string AxisLabel
+        {
+            get { return _AxisLabel; }
+            set
+            {
+                _AxisLabel = value;
+                if (Owner != null) Owner.Redraw();
+            }
+        }
     }
 
     public class DataPointCollection : Collection<DataPoint>
     {
+        internal Control Chart;
+
+        internal void Redraw()
+        {
+            if (Chart != null) Chart.Invalidate();
+        }
+
+        protected override void InsertItem(int index, DataPoint item)
+        {
+            base.InsertItem(index, item);
+            item.Owner = this;
+            Redraw();
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            Redraw();
+        }
+
         /// <summary>
         /// Adds a point: a date is kept as an OLE date, a number as it is, anything else by its place, named by AxisLabel.
         /// </summary>
@@ -118,6 +150,18 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class SeriesCollection : Collection<Series>
     {
+        private readonly Chart _Chart;
+
+        internal SeriesCollection(Chart chart)
+        {
+            _Chart = chart;
+        }
+
+        protected override void InsertItem(int index, Series item)
+        {
+            base.InsertItem(index, item);
+            item.Points.Chart = _Chart;
+        }
     }
 
     public class ChartAreaCollection : Collection<ChartArea>
@@ -126,11 +170,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class Chart : Control
     {
-        private readonly SeriesCollection _Series = new SeriesCollection();
+        private readonly SeriesCollection _Series;
         private readonly ChartAreaCollection _ChartAreas = new ChartAreaCollection();
 
         public Chart()
         {
+            _Series = new SeriesCollection(this);
             BackColor = Color.White;
             DoubleBuffered = true;
             ResizeRedraw = true;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 
@@ -28,6 +29,8 @@ namespace Evredex.Analytics.Forms
         private TabPage NewTabPage(string text, params Control[] controls)
         {
             TabPage page = new TabPage(text);
+            // the anchored controls' bounds are made for the final page: the page is that size before they are added
+            page.Size = new System.Drawing.Size(controls.Max(c => c.Right) + 6, controls.Max(c => c.Bottom) + 6);
             page.Controls.AddRange(controls);
             this.tabControlMain.TabPages.Add(page);
             return page;
