@@ -11,7 +11,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using System.Web;
 
 namespace Evredex.Stubs.Sites
 {
@@ -160,9 +159,27 @@ namespace Evredex.Stubs.Sites
             SiteRequest request = new SiteRequest();
             request.Method = requestLine[0];
             request.Url = requestLine[1].StartsWith("http://") ? new Uri(requestLine[1]) : new Uri("http://" + host + requestLine[1]);
-            request.Query = HttpUtility.ParseQueryString(request.Url.Query);
-            request.Form = HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body, 0, read));
+            request.Query = ParseQuery(request.Url.Query);
+            request.Form = ParseQuery(Encoding.UTF8.GetString(body, 0, read));
             return request;
+        }
+
+        // name=value&... as a form or a query sends it. Not System.Web's HttpUtility: in Mono it puts the web
+        // configuration in place of the program's, and a test's process then loses its App.config (DbProviderFactories).
+        private static NameValueCollection ParseQuery(string text)
+        {
+            NameValueCollection values = new NameValueCollection();
+            foreach (string pair in text.TrimStart('?').Split(new char[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = pair.Split(new char[] { '=' }, 2);
+                values.Add(Unescape(parts[0]), parts.Length > 1 ? Unescape(parts[1]) : "");
+            }
+            return values;
+        }
+
+        private static string Unescape(string text)
+        {
+            return Uri.UnescapeDataString(text.Replace('+', ' '));
         }
     }
 
