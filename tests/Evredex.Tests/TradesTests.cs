@@ -132,6 +132,10 @@ namespace Evredex.Tests
             Assert.Equal(new[] { 1000.0, 1900.0, 1450.0 }, days.Select(p => p.StartingCapital));
             Assert.Equal(new[] { 1100.0, 1850.0, 1500.0 }, days.Select(p => p.EndingCapital));
             Assert.Equal(-50 / 1900.0 * 100, days[1].ResultPersentFromCapital, 9);
+
+            MyList<SummaryTradeItemData> months = trades.CalculateSummaryOfTrade(SummaryTradeProcessed.IntervalSummary.Month, depo).List;
+            Assert.Equal(new DateTime(2009, 10, 1), months.Single().Date);
+            Assert.Equal(100, months[0].ResultCurrency, 6);
         }
 
         [Fact]
@@ -182,6 +186,9 @@ namespace Evredex.Tests
 
             Assert.Equal(new[] { true, true, false, true, false }, trades.AllPlus.List.Select(p => p.Increase));
             Assert.Equal(new[] { 2.0, 3, 2, -2, 0 }, trades.AllPlus.List.Select(p => p.InPosition));
+
+            Trades nothing = Close(true, Deal("14 10:00", "SBER", TypeTrade.Buy, 2, 100), Deal("14 10:05", "GAZR", TypeTrade.Nothing, 0, 0));
+            Assert.Equal(new[] { 2.0, 0 }, nothing.AllPlus.List.Select(p => p.InPosition));
         }
 
         [Fact]

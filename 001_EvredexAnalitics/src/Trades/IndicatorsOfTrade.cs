@@ -320,7 +320,7 @@ namespace Evredex.Analytics.Trades
         {
             get
             {
-                if (ListTrades.Count == 0) return 0;
+                if (ListTrades.Count == 0 || Win_NumberOfTrades == 0) return 0;
                 return Win_GrossProfit/ Win_NumberOfTrades;
             }
             set { }

@@ -121,7 +121,11 @@ namespace Evredex.Analytics.Trades
                                   ResultPersentFromCapital,
                                   ResultPersentFromUsingCapital,
                                   EndingCapital,
-                                  MoveInCapital, MoveOutCapital, MAE, MFE);
+                                  MoveInCapital, MoveOutCapital, MAE, MFE)
+                       {
+                           VirtualStartingCapital = VirtualStartingCapital,
+                           VirtualCurrency = VirtualCurrency
+                       };
         }
 
         /// <summary>

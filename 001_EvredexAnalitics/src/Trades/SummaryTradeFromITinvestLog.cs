@@ -76,7 +76,7 @@ namespace Evredex.Analytics.Trades
                                 break;
                             //Stay value per account currency;
                             case RecalcMode.KeepCurrency:
-                                item.ResultPersentFromCapital = (item.ResultCurrency / startDepo) * 100;
+                                item.ResultPersentFromCapital = startDepo != 0 ? (item.ResultCurrency / startDepo) * 100 : 0;
                                 break;
                     }
                     

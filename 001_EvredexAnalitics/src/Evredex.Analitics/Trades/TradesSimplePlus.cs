@@ -53,6 +53,7 @@ namespace Evredex.Analytics.Trades
                         iInPosition = iInPositionPrev - Math.Abs(item.Amount);
                         break;
                     case TypeTrade.Nothing:
+                        iInPosition = iInPositionPrev;
                         break;
                 }
 

@@ -93,9 +93,10 @@ namespace Evredex.Analytics.Forms
 
         private void buttonOk_Click(object sender, EventArgs e)
         {
+            ListDuoDateTime dateIntervals;
             try
             {
-                DateIntervals = TextToIntervals(textBoxDates.Text);
+                dateIntervals = TextToIntervals(textBoxDates.Text);
                 TimeIntervals = TextToIntervals(textBoxTimes.Text);
             }
             catch (Exception ex)
@@ -103,6 +104,7 @@ namespace Evredex.Analytics.Forms
                 MessageBox.Show("Интервал записывается как \"с;по\": " + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
+            DateIntervals = dateIntervals;
             bFIFO = radioButtonFIFO.Checked;
             bCalcMAEMFE = checkBoxMAEMFE.Checked;
             ListSymbols = textBoxSymbols.Text.Split(new char[] { ' ', ',', ';' }, StringSplitOptions.RemoveEmptyEntries).ToList();

@@ -26,6 +26,8 @@ namespace Evredex.Utils
         public static void UpdateProgram(string supportPath, string currentVersion, string question, bool reportWhenCurrent)
         {
             string[] answer;
+            Version latest;
+            string address;
             try
             {
                 using (WebClient client = new WebClient())
@@ -33,6 +35,8 @@ namespace Evredex.Utils
                     client.Encoding = Encoding.UTF8;
                     answer = client.DownloadString(supportPath + "version.txt").Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 }
+                latest = new Version(answer[0]);
+                address = answer[1];
             }
             catch (Exception ex)
             {
@@ -42,12 +46,12 @@ namespace Evredex.Utils
                 return;
             }
 
-            if (new Version(answer[0]) > new Version(currentVersion))
+            if (latest > new Version(currentVersion))
             {
                 if (MessageBox.Show(string.Format(question, answer[0]), "Доступна новая версия",
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    Process.Start(answer[1]);
+                    Process.Start(address);
                 }
             }
             else if (reportWhenCurrent)

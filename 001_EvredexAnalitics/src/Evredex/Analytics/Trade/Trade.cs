@@ -291,7 +291,7 @@ namespace Evredex.Analytics.Trades
                             item.ResultCurrency = Math.Round(endCapital - changeDepo, 2); //округление до копейки
                             break;
                         case (1):
-                            item.ResultPersentFromCapital = (item.ResultCurrency / changeDepo) * 100;
+                            item.ResultPersentFromCapital = changeDepo != 0 ? (item.ResultCurrency / changeDepo) * 100 : 0;
                             break;
                     }
                     changeDepo += item.ResultCurrency;
@@ -383,7 +383,7 @@ namespace Evredex.Analytics.Trades
         public SummaryTradeProcessed CalculateSummaryOfTrade(SummaryTradeProcessed.IntervalSummary interval, Depo.Depo depo)
         {
             SummaryTradeProcessed result = new SummaryTradeProcessed();            
-            result.DoSummary(this.Closed, depo, SummaryTradeProcessed.IntervalSummary.Day);
+            result.DoSummary(this.Closed, depo, interval);
             return result;
         }
     }
