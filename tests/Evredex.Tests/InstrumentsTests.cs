@@ -88,11 +88,13 @@ namespace Evredex.Tests
 
                 RepositoryBindingList<FavInstr> list = new RepositoryBindingList<FavInstr>(repository);
                 list.Remove(list.Single(m => m.LongCode == "LKOH"));
+                list.First(m => m.LongCode == "GAZR").Decimals = 2;
                 repository.SaveAll();
             }
             using (FavoriteInstrumentRepository repository = new FavoriteInstrumentRepository(_bases.InstrumentsConnection))
             {
                 Assert.Empty(repository.Query("LKOH"));
+                Assert.Contains(2m, repository.Query("GAZR").Select(m => m.Decimals));
             }
         }
 

@@ -250,6 +250,7 @@ namespace Evredex.Instruments.Entities
             {
                 if ((_Decimals != value))
                 {
+                    SendPropertyChanging();
                     _Decimals = value;
                 }
             }
