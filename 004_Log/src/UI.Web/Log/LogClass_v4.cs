@@ -38,6 +38,7 @@ namespace Evredex.Log
             if (!System.IO.File.Exists(_ConfigFile))
             {
                 System.Windows.Forms.MessageBox.Show("Il File di Log non è stato trovato" + configFile + "Non è possibile scrivere log.", "Errore in Logging..", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Enabled = false;
                 return;
             }
 
