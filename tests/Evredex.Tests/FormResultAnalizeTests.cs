@@ -105,13 +105,13 @@ namespace Evredex.Tests
             Assert.Equal(4, Rows("gridControlSummary"));
             Assert.Equal(4, Rows("gridControlOpenPositions"));
             Assert.Equal(3, Rows("dgvTradesAnalyze"));
-            Assert.Equal(3, Rows("qy"));
+            Assert.Equal(3, Rows("dgvChangingDepo"));
             Assert.Contains(Get<DataGridView>("dgvIndicators").Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == "Gen_NetProfit");
-            Assert.Equal(100000m, Get<NumericUpDown>("my").Value);
+            Assert.Equal(100000m, Get<NumericUpDown>("nudStartDepo").Value);
 
             Windows.Answer(() => Click("tsmImportResultTrades_Click"), ChooseFile(Sample));
             Assert.Equal(26, Rows("dgvAllTrades"));
-            Assert.Equal(6, Rows("qy"));
+            Assert.Equal(6, Rows("dgvChangingDepo"));
 
             string saved = Path.Combine(_bases.Folder, "window-saved.txt");
             Windows.Answer(() => Click("tsmSaveToFile_Click"), ChooseFile(saved));
@@ -122,7 +122,7 @@ namespace Evredex.Tests
 
             Windows.Answer(() => Click("tsReset_Click"), f => All(f).OfType<Button>().First(b => b.Text == "Yes").PerformClick());
             Assert.Equal(0, Rows("dgvAllTrades"));
-            Assert.Equal(0, Rows("qy"));
+            Assert.Equal(0, Rows("dgvChangingDepo"));
             Assert.Single(Windows.Answer(() => Click("tsmLoad_Click")));
             Assert.Equal(0, Rows("dgvAllTrades"));
         }
@@ -131,10 +131,10 @@ namespace Evredex.Tests
         public void DepositEditsAndSettingsChangeTheResults()
         {
             LoadSample();
-            Get<NumericUpDown>("my").Value = 200000;
+            Get<NumericUpDown>("nudStartDepo").Value = 200000;
             Assert.Equal(200000, Get<SummaryTradeProcessed>("DSTrades").List[0].StartingCapital);
 
-            Get<DataGridView>("qy").Rows.Add(new DateTime(2009, 10, 14), 1000.0);
+            Get<DataGridView>("dgvChangingDepo").Rows.Add(new DateTime(2009, 10, 14), 1000.0);
             Click("recalculateToolStripMenuItem_Click");
             Assert.Equal(201000, Get<SummaryTradeProcessed>("DSTrades").List[0].StartingCapital);
 
@@ -152,22 +152,22 @@ namespace Evredex.Tests
         public void ChartsDrawTheResults()
         {
             LoadSample();
-            Chart pr = Get<Chart>("pr");
+            Chart chartProfit = Get<Chart>("chartProfit");
             Click("tsmAnalize_Click");
-            Assert.Equal(8, pr.Series[0].Points.Count);
-            Get<ComboBox>("ps").SelectedIndex = 1;
-            Assert.Equal(new DateTime(2009, 10, 14).ToShortDateString(), pr.Series[0].Points[0].AxisLabel);
+            Assert.Equal(8, chartProfit.Series[0].Points.Count);
+            Get<ComboBox>("cbFormatTime").SelectedIndex = 1;
+            Assert.Equal(new DateTime(2009, 10, 14).ToShortDateString(), chartProfit.Series[0].Points[0].AxisLabel);
 
-            Get<ComboBox>("pq").SelectedIndex = 1;
-            Get<ComboBox>("og").SelectedIndex = 2;
+            Get<ComboBox>("cbProfitBy").SelectedIndex = 1;
+            Get<ComboBox>("cbPeriod").SelectedIndex = 2;
             Click("tsmAnalize_Click");
-            Assert.Single(pr.Series[0].Points);
+            Assert.Single(chartProfit.Series[0].Points);
 
-            Get<ComboBox>("op").SelectedIndex = 2;
+            Get<ComboBox>("cbValueOfInterval").SelectedIndex = 2;
             Click("tsmAnalizeVolatility_Click");
-            Assert.Equal(new[] { 1.0, 1, 2 }, Get<Chart>("ou").Series[0].Points.Select(p => p.YValues[0]));
-            Get<ComboBox>("ok").SelectedIndex = 2;
-            Assert.Equal(new[] { 2009.0 }, Get<Chart>("ol").Series[0].Points.Select(p => p.XValue));
+            Assert.Equal(new[] { 1.0, 1, 2 }, Get<Chart>("chartDistributionDensity").Series[0].Points.Select(p => p.YValues[0]));
+            Get<ComboBox>("cbDateIntervals").SelectedIndex = 2;
+            Assert.Equal(new[] { 2009.0 }, Get<Chart>("chartProfitPerInterval").Series[0].Points.Select(p => p.XValue));
         }
 
         [Fact]

@@ -16,11 +16,11 @@ namespace Evredex.Analytics.Forms
 
         private SummaryTradeProcessed DSTrades;
         private AnalizeResultsOfTrade currResultsOfTrade;
-        private bool su;                                // окно закрывается: остановить загрузку
-        private RTSDayReport sz;
-        private FormSelectDataForInternetLoad ta;
-        private clMessager ss;
-        private clSendMessage st;
+        private bool bStopLoad;                         // окно закрывается: остановить загрузку
+        private RTSDayReport rtsDayReport;
+        private FormSelectDataForInternetLoad formSelectData;
+        private clMessager messager;
+        private clSendMessage sendMessage;
 
         #endregion
 
@@ -30,21 +30,21 @@ namespace Evredex.Analytics.Forms
 
             DSTrades = new SummaryTradeProcessed();
             currResultsOfTrade = new AnalizeResultsOfTrade();
-            ta = new FormSelectDataForInternetLoad();
-            ss = new clMessager(Program.sSupportPath, Application.ProductName);
-            st = new clSendMessage(Program.sSupportPath, Application.ProductName, Application.ProductVersion);
+            formSelectData = new FormSelectDataForInternetLoad();
+            messager = new clMessager(Program.sSupportPath, Application.ProductName);
+            sendMessage = new clSendMessage(Program.sSupportPath, Application.ProductName, Application.ProductVersion);
 
-            pq.SelectedIndex = 0;
-            og.SelectedIndex = 0;
-            ps.SelectedIndex = 0;
-            ot.SelectedIndex = 0;
-            op.SelectedIndex = 0;
-            ok.SelectedIndex = 0;
+            cbProfitBy.SelectedIndex = 0;
+            cbPeriod.SelectedIndex = 0;
+            cbFormatTime.SelectedIndex = 0;
+            cbDistributionUnit.SelectedIndex = 0;
+            cbValueOfInterval.SelectedIndex = 0;
+            cbDateIntervals.SelectedIndex = 0;
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            su = true;
+            bStopLoad = true;
             base.OnFormClosing(e);
         }
 
@@ -75,9 +75,9 @@ namespace Evredex.Analytics.Forms
         private void CalculateData()
         {
             Depo.Depo depo = currResultsOfTrade.Depo;
-            depo.StartDepo = (double)my.Value;
+            depo.StartDepo = (double)nudStartDepo.Value;
             depo.ListChangingDepo.Clear();
-            foreach (DataGridViewRow row in qy.Rows)
+            foreach (DataGridViewRow row in dgvChangingDepo.Rows)
             {
                 if (row.IsNewRow || row.Cells[0].Value == null || row.Cells[1].Value == null)
                     continue;

@@ -70,7 +70,7 @@ namespace Evredex.Analytics.Forms
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.qb = new System.ComponentModel.BackgroundWorker();
+            this.clBgWorker = new System.ComponentModel.BackgroundWorker();
             this.tabControlMain = new TabControl();
             this.statusStrip = new StatusStrip();
             this.tsslStatus = new ToolStripStatusLabel();
@@ -78,21 +78,21 @@ namespace Evredex.Analytics.Forms
             // 
             // menu
             // 
-            this.lf = NewMenuItem("Добавить", new System.EventHandler(this.tsmAddTrading_Click),
+            this.tsmAddTrading = NewMenuItem("Добавить", new System.EventHandler(this.tsmAddTrading_Click),
                 NewMenuItem("Из файла", new System.EventHandler(this.tsmImportResultTrades_Click)));
-            this.nd = NewMenuItem("Конкурс РТС", new System.EventHandler(this.tsmiLoadRTS_Click),
+            this.tsmiLoadRTS = NewMenuItem("Конкурс РТС", new System.EventHandler(this.tsmiLoadRTS_Click),
                 NewMenuItem("2009", new System.EventHandler(this.updateResults2009ToolStripMenuItem_Click)),
                 NewMenuItem("2010", new System.EventHandler(this.update2010ToolStripMenuItem_Click)));
-            this.pw = new MenuStrip();
-            this.pw.Name = "pw";
-            this.pw.Items.AddRange(new ToolStripItem[] {
+            this.menuStripMain = new MenuStrip();
+            this.menuStripMain.Name = "menuStripMain";
+            this.menuStripMain.Items.AddRange(new ToolStripItem[] {
                 NewMenuItem("Сделки", null,
                     NewMenuItem("Импорт", null,
                         NewMenuItem("Текстовый файл", null,
                             NewMenuItem("Открыть", new System.EventHandler(this.tsmIVTrader16Import_Click)),
-                            this.lf,
+                            this.tsmAddTrading,
                             NewMenuItem("Перезагрузить", new System.EventHandler(this.tsmLoad_Click))),
-                        this.nd),
+                        this.tsmiLoadRTS),
                     NewMenuItem("Сохранить в файл", new System.EventHandler(this.tsmSaveToFile_Click)),
                     NewMenuItem("Сбросить", new System.EventHandler(this.tsReset_Click)),
                     NewMenuItem("Пересчитать", new System.EventHandler(this.recalculateToolStripMenuItem_Click))),
@@ -104,7 +104,7 @@ namespace Evredex.Analytics.Forms
                     NewMenuItem("Параметры инструментов", new System.EventHandler(this.settingsDetalToolStripMenuItem_Click)),
                     NewMenuItem("Обновить курс валюты ЦБ РФ", new System.EventHandler(this.обновитьКурсВалютыЦБРФToolStripMenuItem_Click))),
                 NewMenuItem("Помощь", null,
-                    NewMenuItem("Проверить обновление", new System.EventHandler(this.tsmU_S3SM_Click)),
+                    NewMenuItem("Проверить обновление", new System.EventHandler(this.tsmUpdateProgram_Click)),
                     NewMenuItem("Сообщения", new System.EventHandler(this.smToolStripMenuItem_Click)),
                     NewMenuItem("Написать разработчикам", new System.EventHandler(this.sendMessageToolStripMenuItem_Click)),
                     NewMenuItem("Форум", new System.EventHandler(this.forumToolStripMenuItem_Click)),
@@ -120,57 +120,57 @@ namespace Evredex.Analytics.Forms
             this.dgvIndicators.Columns.Add("Indicator", "Показатель");
             this.dgvIndicators.Columns.Add("Value", "Значение");
             this.dgvTradesAnalyze = NewGrid(new DataGridView(), "dgvTradesAnalyze");
-            this.nk = new DevExpress.XtraGrid.Views.Grid.GridView();
-            this.nk.RowCellCustomDraw += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.DataGridColumn3ToRowCellCustomDraw);
+            this.summaryGridView = new DevExpress.XtraGrid.Views.Grid.GridView();
+            this.summaryGridView.RowCellCustomDraw += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.DataGridColumn3ToRowCellCustomDraw);
             this.gridControlSummary = (DevExpress.XtraGrid.GridControl)NewGrid(new DevExpress.XtraGrid.GridControl(), "gridControlSummary");
-            this.gridControlSummary.MainView = this.nk;
-            this.ln = new DevExpress.XtraGrid.Views.Grid.GridView();
-            this.ln.RowCellCustomDraw += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.openPositionsGridView_RowCellCustomDraw);
+            this.gridControlSummary.MainView = this.summaryGridView;
+            this.openPositionsGridView = new DevExpress.XtraGrid.Views.Grid.GridView();
+            this.openPositionsGridView.RowCellCustomDraw += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.openPositionsGridView_RowCellCustomDraw);
             this.gridControlOpenPositions = (DevExpress.XtraGrid.GridControl)NewGrid(new DevExpress.XtraGrid.GridControl(), "gridControlOpenPositions");
-            this.gridControlOpenPositions.MainView = this.ln;
+            this.gridControlOpenPositions.MainView = this.openPositionsGridView;
             // 
             // deposit
             // 
             this.labelStartDepo = new Label();
             this.labelStartDepo.Text = "Начальный депозит";
             this.labelStartDepo.SetBounds(6, 9, 130, 20);
-            this.my = new NumericUpDown();
-            this.my.Name = "my";
-            this.my.SetBounds(140, 6, 150, 20);
-            this.my.Maximum = 1000000000000M;
-            this.my.DecimalPlaces = 2;
-            this.my.ThousandsSeparator = true;
-            this.my.Value = 100000M;
-            this.my.ValueChanged += new System.EventHandler(this.DataChanged);
-            this.qy = new DataGridView();
-            this.qy.Name = "qy";
-            this.qy.SetBounds(6, 36, 400, 400);
-            this.qy.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
-            this.qy.Columns.Add("Date", "Дата");
-            this.qy.Columns.Add("DeltaSum", "Ввод (+) / вывод (-)");
-            this.qy.Columns[0].ValueType = typeof(System.DateTime);
-            this.qy.Columns[1].ValueType = typeof(double);
-            this.qy.CellEndEdit += new DataGridViewCellEventHandler(this.DataChanged);
-            this.qy.UserDeletedRow += new DataGridViewRowEventHandler(this.DataChanged);
+            this.nudStartDepo = new NumericUpDown();
+            this.nudStartDepo.Name = "nudStartDepo";
+            this.nudStartDepo.SetBounds(140, 6, 150, 20);
+            this.nudStartDepo.Maximum = 1000000000000M;
+            this.nudStartDepo.DecimalPlaces = 2;
+            this.nudStartDepo.ThousandsSeparator = true;
+            this.nudStartDepo.Value = 100000M;
+            this.nudStartDepo.ValueChanged += new System.EventHandler(this.DataChanged);
+            this.dgvChangingDepo = new DataGridView();
+            this.dgvChangingDepo.Name = "dgvChangingDepo";
+            this.dgvChangingDepo.SetBounds(6, 36, 400, 400);
+            this.dgvChangingDepo.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
+            this.dgvChangingDepo.Columns.Add("Date", "Дата");
+            this.dgvChangingDepo.Columns.Add("DeltaSum", "Ввод (+) / вывод (-)");
+            this.dgvChangingDepo.Columns[0].ValueType = typeof(System.DateTime);
+            this.dgvChangingDepo.Columns[1].ValueType = typeof(double);
+            this.dgvChangingDepo.CellEndEdit += new DataGridViewCellEventHandler(this.DataChanged);
+            this.dgvChangingDepo.UserDeletedRow += new DataGridViewRowEventHandler(this.DataChanged);
             // 
             // charts
             // 
-            this.pr = NewChart("pr");
-            this.pq = NewCombo("pq", 6, "По сделкам", "По датам");
-            this.og = NewCombo("og", 162, "По дням", "По неделям", "По месяцам", "По годам");
-            this.rg = new Label();
-            this.rg.Name = "rg";
-            this.rg.Text = "Подписи";
-            this.rg.SetBounds(162, 9, 60, 20);
-            this.ps = NewCombo("ps", 226, "Нет", "Дата", "Дата и время", "Время");
-            this.ps.SelectedIndexChanged += new System.EventHandler(this.cbFormatTime_SelectedIndexChanged);
-            this.ou = NewChart("ou");
-            this.ot = NewCombo("ot", 6, "В деньгах", "В процентах");
-            this.op = NewCombo("op", 162, "100", "500", "1000", "5000", "0,5", "1", "2");
-            this.op.DropDownStyle = ComboBoxStyle.DropDown;
-            this.ol = NewChart("ol");
-            this.ok = NewCombo("ok", 6, "По дням недели", "По месяцам", "По годам");
-            this.ok.SelectedIndexChanged += new System.EventHandler(this.cbDateIntervals_SelectedIndexChanged);
+            this.chartProfit = NewChart("chartProfit");
+            this.cbProfitBy = NewCombo("cbProfitBy", 6, "По сделкам", "По датам");
+            this.cbPeriod = NewCombo("cbPeriod", 162, "По дням", "По неделям", "По месяцам", "По годам");
+            this.labelFormatTime = new Label();
+            this.labelFormatTime.Name = "labelFormatTime";
+            this.labelFormatTime.Text = "Подписи";
+            this.labelFormatTime.SetBounds(162, 9, 60, 20);
+            this.cbFormatTime = NewCombo("cbFormatTime", 226, "Нет", "Дата", "Дата и время", "Время");
+            this.cbFormatTime.SelectedIndexChanged += new System.EventHandler(this.cbFormatTime_SelectedIndexChanged);
+            this.chartDistributionDensity = NewChart("chartDistributionDensity");
+            this.cbDistributionUnit = NewCombo("cbDistributionUnit", 6, "В деньгах", "В процентах");
+            this.cbValueOfInterval = NewCombo("cbValueOfInterval", 162, "100", "500", "1000", "5000", "0,5", "1", "2");
+            this.cbValueOfInterval.DropDownStyle = ComboBoxStyle.DropDown;
+            this.chartProfitPerInterval = NewChart("chartProfitPerInterval");
+            this.cbDateIntervals = NewCombo("cbDateIntervals", 6, "По дням недели", "По месяцам", "По годам");
+            this.cbDateIntervals.SelectedIndexChanged += new System.EventHandler(this.cbDateIntervals_SelectedIndexChanged);
             // 
             // tabControlMain
             // 
@@ -183,27 +183,27 @@ namespace Evredex.Analytics.Forms
             NewTabPage("Итоги ITinvest", this.gridControlOpenPositions);
             NewTabPage("Показатели", this.dgvIndicators);
             NewTabPage("По инструментам", this.dgvTradesAnalyze);
-            NewTabPage("Депозит", this.labelStartDepo, this.my, this.qy);
-            NewTabPage("График прибыли", this.pq, this.og, this.rg, this.ps, this.pr);
-            NewTabPage("Распределение", this.ot, this.op, this.ou);
-            NewTabPage("По интервалам", this.ok, this.ol);
+            NewTabPage("Депозит", this.labelStartDepo, this.nudStartDepo, this.dgvChangingDepo);
+            NewTabPage("График прибыли", this.cbProfitBy, this.cbPeriod, this.labelFormatTime, this.cbFormatTime, this.chartProfit);
+            NewTabPage("Распределение", this.cbDistributionUnit, this.cbValueOfInterval, this.chartDistributionDensity);
+            NewTabPage("По интервалам", this.cbDateIntervals, this.chartProfitPerInterval);
             // 
             // statusStrip
             // 
             this.statusStrip.Items.Add(this.tsslStatus);
             // 
-            // qb
+            // clBgWorker
             // 
-            this.qb.DoWork += new System.ComponentModel.DoWorkEventHandler(this.clBgWorker_DoWork);
-            this.qb.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.clBgWorker_RunWorkerCompleted);
+            this.clBgWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.clBgWorker_DoWork);
+            this.clBgWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.clBgWorker_RunWorkerCompleted);
             // 
             // FormResultAnalize
             // 
             this.ClientSize = new System.Drawing.Size(1024, 640);
             this.Controls.Add(this.tabControlMain);
             this.Controls.Add(this.statusStrip);
-            this.Controls.Add(this.pw);
-            this.MainMenuStrip = this.pw;
+            this.Controls.Add(this.menuStripMain);
+            this.MainMenuStrip = this.menuStripMain;
             this.Name = "FormResultAnalize";
             this.Text = "Evredex Analytics";
             this.ResumeLayout(false);
@@ -212,9 +212,9 @@ namespace Evredex.Analytics.Forms
 
         #endregion
 
-        private MenuStrip pw;
-        private ToolStripMenuItem lf;
-        private ToolStripMenuItem nd;
+        private MenuStrip menuStripMain;
+        private ToolStripMenuItem tsmAddTrading;
+        private ToolStripMenuItem tsmiLoadRTS;
         private TabControl tabControlMain;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel tsslStatus;
@@ -224,22 +224,22 @@ namespace Evredex.Analytics.Forms
         private DataGridView dgvIndicators;
         private DataGridView dgvTradesAnalyze;
         private DevExpress.XtraGrid.GridControl gridControlSummary;
-        private DevExpress.XtraGrid.Views.Grid.GridView nk;
+        private DevExpress.XtraGrid.Views.Grid.GridView summaryGridView;
         private DevExpress.XtraGrid.GridControl gridControlOpenPositions;
-        private DevExpress.XtraGrid.Views.Grid.GridView ln;
+        private DevExpress.XtraGrid.Views.Grid.GridView openPositionsGridView;
         private Label labelStartDepo;
-        private NumericUpDown my;
-        private DataGridView qy;
-        private Chart pr;
-        private ComboBox pq;
-        private ComboBox og;
-        private Label rg;
-        private ComboBox ps;
-        private Chart ou;
-        private ComboBox ot;
-        private ComboBox op;
-        private Chart ol;
-        private ComboBox ok;
-        private System.ComponentModel.BackgroundWorker qb;
+        private NumericUpDown nudStartDepo;
+        private DataGridView dgvChangingDepo;
+        private Chart chartProfit;
+        private ComboBox cbProfitBy;
+        private ComboBox cbPeriod;
+        private Label labelFormatTime;
+        private ComboBox cbFormatTime;
+        private Chart chartDistributionDensity;
+        private ComboBox cbDistributionUnit;
+        private ComboBox cbValueOfInterval;
+        private Chart chartProfitPerInterval;
+        private ComboBox cbDateIntervals;
+        private System.ComponentModel.BackgroundWorker clBgWorker;
     }
 }

@@ -28,7 +28,7 @@ namespace Evredex.Analytics.Forms
 
         private void CreateCharts(int filter, int timeGr, MyList<SummaryTradeItemData> dstrades)
         {
-            pr.Series[0].Points.Clear();
+            chartProfit.Series[0].Points.Clear();
 
 
             if (timeGr == 1)
@@ -36,7 +36,7 @@ namespace Evredex.Analytics.Forms
                 var dgtrades = CalculateCharts.ProfitGroupedTrades(filter, dstrades);
 
                 foreach (var item in dgtrades)
-                    pr.Series[0].Points.AddXY(item.Key, item.Value);
+                    chartProfit.Series[0].Points.AddXY(item.Key, item.Value);
             }
 
             else
@@ -46,8 +46,8 @@ namespace Evredex.Analytics.Forms
                     var dgtrades = CalculateCharts.ProfitTrades(filter, currResultsOfTrade.Trades.Closed.List);
                     foreach (var item in dgtrades)
                     {
-                        pr.Series[0].Points.AddXY(item.Key, item.Value.Profit + currResultsOfTrade.Depo.StartDepo);
-                        pr.Series[0].Points[item.Key].Tag = item.Value.TimeOfCloseTrade;
+                        chartProfit.Series[0].Points.AddXY(item.Key, item.Value.Profit + currResultsOfTrade.Depo.StartDepo);
+                        chartProfit.Series[0].Points[item.Key].Tag = item.Value.TimeOfCloseTrade;
                     }
                 }
 
@@ -57,42 +57,42 @@ namespace Evredex.Analytics.Forms
 
         private void tsmAnalize_Click(object sender, EventArgs e)
         {
-            CreateCharts(og.SelectedIndex, pq.SelectedIndex, DSTrades.List);
+            CreateCharts(cbPeriod.SelectedIndex, cbProfitBy.SelectedIndex, DSTrades.List);
 
-            pr.ChartAreas[0].AxisY.LabelStyle.Format = StringCipher.DecipherThisString("TgAwAA==");
+            chartProfit.ChartAreas[0].AxisY.LabelStyle.Format = StringCipher.DecipherThisString("TgAwAA==");
 
-            if (pq.SelectedIndex == 0)
+            if (cbProfitBy.SelectedIndex == 0)
             {
-                og.Visible = false;
-                ps.Visible = true;
-                rg.Visible = true;
+                cbPeriod.Visible = false;
+                cbFormatTime.Visible = true;
+                labelFormatTime.Visible = true;
 
-                pr.Series[0].XValueType = ChartValueType.Int32;
-                pr.ChartAreas[0].AxisX.LabelStyle.Angle = 0;
-                pr.ChartAreas[0].AxisX.ScaleView.MinSize = 0;
-                pr.ChartAreas[0].AxisX.LabelStyle.IntervalType = DateTimeIntervalType.Number;
-                pr.ChartAreas[0].AxisX.LabelStyle.Format = StringCipher.DecipherThisString("RwA=");
+                chartProfit.Series[0].XValueType = ChartValueType.Int32;
+                chartProfit.ChartAreas[0].AxisX.LabelStyle.Angle = 0;
+                chartProfit.ChartAreas[0].AxisX.ScaleView.MinSize = 0;
+                chartProfit.ChartAreas[0].AxisX.LabelStyle.IntervalType = DateTimeIntervalType.Number;
+                chartProfit.ChartAreas[0].AxisX.LabelStyle.Format = StringCipher.DecipherThisString("RwA=");
 
                 cbFormatTime_SelectedIndexChanged(null, null);
             }
             else
             {
-                og.Visible = true;
-                ps.Visible = false;
-                rg.Visible = false;
+                cbPeriod.Visible = true;
+                cbFormatTime.Visible = false;
+                labelFormatTime.Visible = false;
 
-                pr.Series[0].XValueType = ChartValueType.Date;
-                pr.ChartAreas[0].AxisX.LabelStyle.Angle = 0;
-                pr.ChartAreas[0].AxisX.LabelStyle.IntervalType = DateTimeIntervalType.Days;
-                pr.ChartAreas[0].AxisX.LabelStyle.Format = StringCipher.DecipherThisString("ZAA=");
+                chartProfit.Series[0].XValueType = ChartValueType.Date;
+                chartProfit.ChartAreas[0].AxisX.LabelStyle.Angle = 0;
+                chartProfit.ChartAreas[0].AxisX.LabelStyle.IntervalType = DateTimeIntervalType.Days;
+                chartProfit.ChartAreas[0].AxisX.LabelStyle.Format = StringCipher.DecipherThisString("ZAA=");
             }
         }
 
         private void cbFormatTime_SelectedIndexChanged(object sender, EventArgs e)
         {
-            foreach (DataPoint currentPoint in pr.Series[0].Points)
+            foreach (DataPoint currentPoint in chartProfit.Series[0].Points)
             {
-                switch (ps.SelectedIndex)
+                switch (cbFormatTime.SelectedIndex)
                 {
                     case 0:
                         currentPoint.AxisLabel = "";
@@ -115,37 +115,37 @@ namespace Evredex.Analytics.Forms
         private void CreateChartDistributionDensity(int IntervalIndex, MyList<SummaryTradeItemData> dstrades, double valueOfInterval)
         {
 
-            ou.Series[0].Points.Clear();
+            chartDistributionDensity.Series[0].Points.Clear();
 
             Dictionary<double, double> volatility = CalculateCharts.DistributionDensity(IntervalIndex, dstrades, valueOfInterval);
 
             foreach (var item in volatility)
-                ou.Series[0].Points.AddXY(item.Key, item.Value);
+                chartDistributionDensity.Series[0].Points.AddXY(item.Key, item.Value);
         }
 
         private void CreateChartProfitPerInterval(int IntervalIndex, MyList<SummaryTradeItemData> dstrades)
         {
 
-            ol.Series[0].Points.Clear();
+            chartProfitPerInterval.Series[0].Points.Clear();
 
             Hashtable profitPerInterval = CalculateCharts.ProfitPerInterval(IntervalIndex, dstrades);
 
             foreach (DictionaryEntry item in profitPerInterval)
-                ol.Series[0].Points.AddXY(item.Key, item.Value);
+                chartProfitPerInterval.Series[0].Points.AddXY(item.Key, item.Value);
         }
 
         private void cbDateIntervals_SelectedIndexChanged(object sender, EventArgs e)
         {
-            CreateChartProfitPerInterval(ok.SelectedIndex, DSTrades.List);
+            CreateChartProfitPerInterval(cbDateIntervals.SelectedIndex, DSTrades.List);
         }
 
 
 
         private void tsmAnalizeVolatility_Click(object sender, EventArgs e)
         {
-            if (op.SelectedIndex != -1 && ot.SelectedIndex != -1)
+            if (cbValueOfInterval.SelectedIndex != -1 && cbDistributionUnit.SelectedIndex != -1)
             {
-                CreateChartDistributionDensity(ot.SelectedIndex, DSTrades.List, double.Parse(clUtils.ConvertDecimalSeparator(op.Text)));
+                CreateChartDistributionDensity(cbDistributionUnit.SelectedIndex, DSTrades.List, double.Parse(clUtils.ConvertDecimalSeparator(cbValueOfInterval.Text)));
             }
 
         }
@@ -158,7 +158,7 @@ namespace Evredex.Analytics.Forms
 
         private void tsmAddTrading_Click(object sender, EventArgs e)
         {
-            lf.ShowDropDown();
+            tsmAddTrading.ShowDropDown();
         }
 
         private void tsReset_Click(object sender, EventArgs e)
@@ -174,23 +174,23 @@ namespace Evredex.Analytics.Forms
         private void ResetForm()
         {
             SetCurrentResultsOfTrade(new AnalizeResultsOfTrade());
-            qy.Rows.Clear();
-            my.Value = 100000;
+            dgvChangingDepo.Rows.Clear();
+            nudStartDepo.Value = 100000;
         }
 
         private void tsmImportResultTrades_Click(object sender, EventArgs e)
         {
-            var st = FileUtilsTrades.LoadTradesFromFileOpenDialog();
-            foreach (var depo in st.Depo.ListChangingDepo)
+            var results = FileUtilsTrades.LoadTradesFromFileOpenDialog();
+            foreach (var depo in results.Depo.ListChangingDepo)
             {
-                qy.Rows.Add(depo.Date, depo.DeltaSum);
+                dgvChangingDepo.Rows.Add(depo.Date, depo.DeltaSum);
             }
-            if (!double.IsNaN(st.Depo.StartDepo))
+            if (!double.IsNaN(results.Depo.StartDepo))
             {
-                my.Value = (decimal)st.Depo.StartDepo;
+                nudStartDepo.Value = (decimal)results.Depo.StartDepo;
             }
 
-            currResultsOfTrade.AddNewResultsOfTrade(st);
+            currResultsOfTrade.AddNewResultsOfTrade(results);
             CalculateData();
         }
 
@@ -203,12 +203,12 @@ namespace Evredex.Analytics.Forms
 
             foreach (var depo in currResultsOfTrade.Depo.ListChangingDepo)
             {
-                qy.Rows.Add(depo.Date, depo.DeltaSum);
+                dgvChangingDepo.Rows.Add(depo.Date, depo.DeltaSum);
             }
 
             if (!double.IsNaN(currResultsOfTrade.Depo.StartDepo))
             {
-                my.Value = (decimal)currResultsOfTrade.Depo.StartDepo;
+                nudStartDepo.Value = (decimal)currResultsOfTrade.Depo.StartDepo;
             }
 
             CalculateData();
@@ -225,12 +225,12 @@ namespace Evredex.Analytics.Forms
 
                 foreach (var depo in currResultsOfTrade.Depo.ListChangingDepo)
                 {
-                    qy.Rows.Add(depo.Date, depo.DeltaSum);
+                    dgvChangingDepo.Rows.Add(depo.Date, depo.DeltaSum);
                 }
 
                 if (!double.IsNaN(currResultsOfTrade.Depo.StartDepo))
                 {
-                    my.Value = (decimal)currResultsOfTrade.Depo.StartDepo;
+                    nudStartDepo.Value = (decimal)currResultsOfTrade.Depo.StartDepo;
                 }
                 CalculateData();
             }
@@ -245,7 +245,7 @@ namespace Evredex.Analytics.Forms
             box.ShowDialog();
         }
 
-        private void tsmU_S3SM_Click(object sender, EventArgs e)
+        private void tsmUpdateProgram_Click(object sender, EventArgs e)
         {
             clUtils.UpdateProgram(Program.sSupportPath, Application.ProductVersion, clGlobalVariable.BasicLang.Data[530], true);
         }
@@ -285,18 +285,18 @@ namespace Evredex.Analytics.Forms
 
         private void smToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ss.ShowMessagerWindow();
+            messager.ShowMessagerWindow();
         }
 
         private void sendMessageToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            st.ShowWindow();
+            sendMessage.ShowWindow();
         }
 
         private void clBgWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            sz = new RTSDayReport();
-            sz.LoadFromURL(e.Argument.ToString());
+            rtsDayReport = new RTSDayReport();
+            rtsDayReport.LoadFromURL(e.Argument.ToString());
 
         }
 
@@ -314,48 +314,48 @@ namespace Evredex.Analytics.Forms
 
         private void updateResults2009ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ta.SetValuesToYear(FormSelectDataForInternetLoad.currentYear.Y2009);
-            if (ta.ShowDialog() == DialogResult.OK)
+            formSelectData.SetValuesToYear(FormSelectDataForInternetLoad.currentYear.Y2009);
+            if (formSelectData.ShowDialog() == DialogResult.OK)
             {
-                pw.Enabled = false;
+                menuStripMain.Enabled = false;
                 try
                 {
                     string urlSK_ReportDay;
-                    DateTime j = ta.DateFrom;
+                    DateTime date = formSelectData.DateFrom;
                     do
                     {
-                        if (su)
+                        if (bStopLoad)
                             break;
 
-                        SetTextToStaus(StringCipher.DecipherThisString("FwQwBDMEQARDBDcEOgQwBCAAQQQ0BDUEOwQ+BDoEIABBBCAAQQQwBDkEQgQwBCAAIAQiBCEEOgAgAA==") + ta.Nick + StringCipher.DecipherThisString("IAA3BDAEIAA=") + j.ToShortDateString() + StringCipher.DecipherThisString("LgAuAC4A"), Cursors.Default);
+                        SetTextToStaus(StringCipher.DecipherThisString("FwQwBDMEQARDBDcEOgQwBCAAQQQ0BDUEOwQ+BDoEIABBBCAAQQQwBDkEQgQwBCAAIAQiBCEEOgAgAA==") + formSelectData.Nick + StringCipher.DecipherThisString("IAA3BDAEIAA=") + date.ToShortDateString() + StringCipher.DecipherThisString("LgAuAC4A"), Cursors.Default);
 
 
-                        urlSK_ReportDay = StringCipher.DecipherThisString("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAGkAbgB2AGUAcwB0AG8AcgAuAHIAdABzAC4AcgB1AC8AcgB1AC8AcwB0AGEAdABpAHMAdABpAGMAcwAvADIAMAAwADkALwA/AGEAYwB0AD0AZABlAGEAbABzACYAbgBpAGMAawA9AA==") + ta.Nick + StringCipher.DecipherThisString("") + j.Year.ToString() + j.Month.ToString(StringCipher.DecipherThisString("MAAwAA==")) + j.Day.ToString(StringCipher.DecipherThisString("MAAwAA=="));
+                        urlSK_ReportDay = StringCipher.DecipherThisString("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAGkAbgB2AGUAcwB0AG8AcgAuAHIAdABzAC4AcgB1AC8AcgB1AC8AcwB0AGEAdABpAHMAdABpAGMAcwAvADIAMAAwADkALwA/AGEAYwB0AD0AZABlAGEAbABzACYAbgBpAGMAawA9AA==") + formSelectData.Nick + StringCipher.DecipherThisString("") + date.Year.ToString() + date.Month.ToString(StringCipher.DecipherThisString("MAAwAA==")) + date.Day.ToString(StringCipher.DecipherThisString("MAAwAA=="));
 
-                        qb.RunWorkerAsync(urlSK_ReportDay);
-                        while (qb.IsBusy)
+                        clBgWorker.RunWorkerAsync(urlSK_ReportDay);
+                        while (clBgWorker.IsBusy)
                             Application.DoEvents();
 
-                        if (j.Date == sz.DateTo.Date)
-                            currResultsOfTrade.AddNewResultsOfTrade(sz.ConvertToAnalizeResultsOfTrade());
+                        if (date.Date == rtsDayReport.DateTo.Date)
+                            currResultsOfTrade.AddNewResultsOfTrade(rtsDayReport.ConvertToAnalizeResultsOfTrade());
 
-                        while (j.Date <= ta.DateTo.Date)
+                        while (date.Date <= formSelectData.DateTo.Date)
                         {
-                            j = j.Date.AddDays(1);
-                            int z = sz.ListDates.FindIndex(p => p.Date == j.Date);
-                            if (z != -1)
+                            date = date.Date.AddDays(1);
+                            int index = rtsDayReport.ListDates.FindIndex(p => p.Date == date.Date);
+                            if (index != -1)
                                 break;
                         }
 
-                    } while (j.Date <= ta.DateTo.Date);
+                    } while (date.Date <= formSelectData.DateTo.Date);
 
-                    pw.Enabled = true;
+                    menuStripMain.Enabled = true;
                 }
                 catch (Exception er)
                 {
                     MessageBox.Show(StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + Environment.NewLine + er.Message);
                     SetTextToStaus("", Cursors.Default);
-                    pw.Enabled = true;
+                    menuStripMain.Enabled = true;
                     clGlobalVarGeneral.Logger.WriteLog(TraceEventType.Error, StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + er.Message);
                 }
                 CalculateData();
@@ -365,50 +365,50 @@ namespace Evredex.Analytics.Forms
 
         private void update2010ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ta.SetValuesToYear(FormSelectDataForInternetLoad.currentYear.Y2010);
-            if (ta.ShowDialog() == DialogResult.OK)
+            formSelectData.SetValuesToYear(FormSelectDataForInternetLoad.currentYear.Y2010);
+            if (formSelectData.ShowDialog() == DialogResult.OK)
             {
-                pw.Enabled = false;
+                menuStripMain.Enabled = false;
 
                 try
                 {
                     string urlSK_ReportDay;
-                    DateTime j = ta.DateFrom;
+                    DateTime date = formSelectData.DateFrom;
                     do
                     {
-                        if (su)
+                        if (bStopLoad)
                             break;
 
-                        SetTextToStaus(StringCipher.DecipherThisString("FwQwBDMEQARDBDcEOgQwBCAAQQQ0BDUEOwQ+BDoEIABBBCAAQQQwBDkEQgQwBCAAIAQiBCEEOgAgAA==") + ta.Nick + StringCipher.DecipherThisString("IAA3BDAEIAA=") + j.ToShortDateString() + StringCipher.DecipherThisString("LgAuAC4A"), Cursors.Default);
+                        SetTextToStaus(StringCipher.DecipherThisString("FwQwBDMEQARDBDcEOgQwBCAAQQQ0BDUEOwQ+BDoEIABBBCAAQQQwBDkEQgQwBCAAIAQiBCEEOgAgAA==") + formSelectData.Nick + StringCipher.DecipherThisString("IAA3BDAEIAA=") + date.ToShortDateString() + StringCipher.DecipherThisString("LgAuAC4A"), Cursors.Default);
 
 
-                        urlSK_ReportDay = StringCipher.DecipherThisString("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAGkAbgB2AGUAcwB0AG8AcgAuAHIAdABzAC4AcgB1AC8AcgB1AC8AcwB0AGEAdABpAHMAdABpAGMAcwAvADIAMAAxADAALwA/AGEAYwB0AD0AZABlAGEAbABzACYAbgBpAGMAawA9AA==") + ta.Nick + StringCipher.DecipherThisString("") + j.Year.ToString() + j.Month.ToString(StringCipher.DecipherThisString("MAAwAA==")) + j.Day.ToString(StringCipher.DecipherThisString("MAAwAA=="));
+                        urlSK_ReportDay = StringCipher.DecipherThisString("aAB0AHQAcAA6AC8ALwB3AHcAdwAuAGkAbgB2AGUAcwB0AG8AcgAuAHIAdABzAC4AcgB1AC8AcgB1AC8AcwB0AGEAdABpAHMAdABpAGMAcwAvADIAMAAxADAALwA/AGEAYwB0AD0AZABlAGEAbABzACYAbgBpAGMAawA9AA==") + formSelectData.Nick + StringCipher.DecipherThisString("") + date.Year.ToString() + date.Month.ToString(StringCipher.DecipherThisString("MAAwAA==")) + date.Day.ToString(StringCipher.DecipherThisString("MAAwAA=="));
 
 
-                        qb.RunWorkerAsync(urlSK_ReportDay);
-                        while (qb.IsBusy)
+                        clBgWorker.RunWorkerAsync(urlSK_ReportDay);
+                        while (clBgWorker.IsBusy)
                             Application.DoEvents();
 
-                        if (j.Date == sz.DateTo.Date)
-                            currResultsOfTrade.AddNewResultsOfTrade(sz.ConvertToAnalizeResultsOfTrade());
+                        if (date.Date == rtsDayReport.DateTo.Date)
+                            currResultsOfTrade.AddNewResultsOfTrade(rtsDayReport.ConvertToAnalizeResultsOfTrade());
 
-                        while (j.Date <= ta.DateTo.Date)
+                        while (date.Date <= formSelectData.DateTo.Date)
                         {
-                            j = j.Date.AddDays(1);
-                            int z = sz.ListDates.FindIndex(p => p.Date == j.Date);
-                            if (z != -1)
+                            date = date.Date.AddDays(1);
+                            int index = rtsDayReport.ListDates.FindIndex(p => p.Date == date.Date);
+                            if (index != -1)
                                 break;
                         }
 
-                    } while (j.Date <= ta.DateTo.Date);
+                    } while (date.Date <= formSelectData.DateTo.Date);
 
-                    pw.Enabled = true;
+                    menuStripMain.Enabled = true;
                 }
                 catch (Exception er)
                 {
                     MessageBox.Show(StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + Environment.NewLine + er.Message);
                     SetTextToStaus("", Cursors.Default);
-                    pw.Enabled = true;
+                    menuStripMain.Enabled = true;
                     clGlobalVarGeneral.Logger.WriteLog(TraceEventType.Error, StringCipher.DecipherThisString("HgRIBDgEMQQ6BDAEIAA/BEAEOAQgADcEMAQzBEAEQwQ3BDoENQQgAEEENAQ1BDsEPgQ6BCAAQQQgAEEEMAQ5BEIEMAQgAFIAVABTAA==") + er.Message);
                 }
                 CalculateData();
@@ -419,7 +419,7 @@ namespace Evredex.Analytics.Forms
 
         private void tsmiLoadRTS_Click(object sender, EventArgs e)
         {
-            nd.ShowDropDown();
+            tsmiLoadRTS.ShowDropDown();
         }
 
         private void forumToolStripMenuItem_Click(object sender, EventArgs e)
@@ -462,7 +462,7 @@ namespace Evredex.Analytics.Forms
 
         private void DataGridColumn3ToRowCellCustomDraw(object sender, RowCellCustomDrawEventArgs e)
         {
-            SummaryTradeItemData row = (SummaryTradeItemData)nk.GetRow(e.RowHandle);
+            SummaryTradeItemData row = (SummaryTradeItemData)summaryGridView.GetRow(e.RowHandle);
             if (row != null)
             {
                 Rectangle r = e.Bounds;
@@ -482,7 +482,7 @@ namespace Evredex.Analytics.Forms
 
         private void openPositionsGridView_RowCellCustomDraw(object sender, RowCellCustomDrawEventArgs e)
         {
-            SummaryTradeFromITinvestItemData row = (SummaryTradeFromITinvestItemData)ln.GetRow(e.RowHandle);
+            SummaryTradeFromITinvestItemData row = (SummaryTradeFromITinvestItemData)openPositionsGridView.GetRow(e.RowHandle);
             if (row != null)
             {
                 Rectangle r = e.Bounds;
