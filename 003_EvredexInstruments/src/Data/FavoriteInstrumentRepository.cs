@@ -17,8 +17,8 @@ namespace Data
     internal class FavoriteInstrumentRepository : LinqRepository<FavInstr, InstrumentsContext>, IFavoriteInstrumentQueries
     {
         Func<InstrumentsContext, string, DateTime, IOrderedQueryable<FavInstr>> datedQuery { get; set; }
-        Func<InstrumentsContext, string, IQueryable<FavInstr>> fuzzyQuery1 { get; set; }
-        Func<InstrumentsContext, string, IQueryable<FavInstr>> fuzzyQuery2 { get; set; }
+        Func<InstrumentsContext, string, IQueryable<FavInstr>> idQuery { get; set; }
+        Func<InstrumentsContext, string, IQueryable<FavInstr>> fuzzyQuery { get; set; }
 
         public FavoriteInstrumentRepository(string connectionString)
             : base(connectionString)
@@ -27,11 +27,11 @@ namespace Data
                 (InstrumentsContext context, string id, DateTime dateTime) =>
                 context.FavInstrData.Where(m => m.LongCode == id || m.ShortCode == id).Where(m => m.DateFrom < dateTime).OrderByDescending(m => m.DateFrom));
 
-            this.fuzzyQuery1 = CompiledQuery.Compile(
+            this.idQuery = CompiledQuery.Compile(
                 (InstrumentsContext context, string id) =>
                 context.FavInstrData.Where(m => m.LongCode == id || m.ShortCode == id));
 
-            this.fuzzyQuery2 = CompiledQuery.Compile(
+            this.fuzzyQuery = CompiledQuery.Compile(
                 (InstrumentsContext context, string id) =>
                 context.FavInstrData.Where(m => m.LongCode.Contains("*") || m.ShortCode.Contains("*")));
         }
@@ -43,12 +43,12 @@ namespace Data
 
         public IEnumerable<FavInstr> Query(string id)
         {
-            return fuzzyQuery1(this.context, id);
+            return idQuery(this.context, id);
         }
 
         public IEnumerable<FavInstr> QueryFuzzy()
         {
-            return fuzzyQuery2(this.context, "");
+            return fuzzyQuery(this.context, "");
         }
 
         public FavInstr QueryFirst(string id, DateTime dateTime)
