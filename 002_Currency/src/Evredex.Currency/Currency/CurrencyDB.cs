@@ -11,7 +11,7 @@ namespace Evredex.Currency
     using System.Reflection;
     using System.Xml;
 
-    [Obfuscation(Exclude=true, ApplyToMembers=true), Obfuscation(Exclude=true, ApplyToMembers=true)]
+    [Obfuscation(Exclude=true, ApplyToMembers=true)]
     internal class CurrencyDB : DataContext, ICurrencyDB
     {
         // Some fields
@@ -116,7 +116,6 @@ namespace Evredex.Currency
 
         public decimal GetCurrencyCursFromDB(string curType, DateTime date)
         {
-            decimal num;
             string vcode = this.CharCode2VCode(curType);
             Currency currency = (from r in this.Currency
                 where (r.CursDate <= date) && (r.Vcode == vcode)
@@ -128,13 +127,9 @@ namespace Evredex.Currency
                 {
                     return 0M;
                 }
-                decimal? vcurs = currency.Vcurs;
-                decimal? vnom = currency.Vnom;
-                decimal? nullable1 = (vcurs.HasValue && vnom.HasValue) ? new decimal?(vcurs.GetValueOrDefault() / vnom.GetValueOrDefault()) : null;
-                return nullable1.Value;
+                return (currency.Vcurs / currency.Vnom).Value;
             }
-            num = 0M;
-            return num;
+            return 0M;
         }
 
         /// <summary>
@@ -188,12 +183,11 @@ namespace Evredex.Currency
             return this.GetLastDate(charCode);
         }
 
-        public void AddListCurrencyCurs(List<Currency> llcc)
+        public void AddListCurrencyCurs(List<Currency> listCurrencyCurs)
         {
             List<Currency> listCurrency = this.GetListCurrency();
-            foreach (Currency currency3 in llcc)
+            foreach (Currency r in listCurrencyCurs)
             {
-                Currency r = currency3;
                 if (!listCurrency.Exists(delegate(Currency rr) {
                     return ((rr.CursDate == r.CursDate) && (rr.Vcode == r.Vcode));
                 }))
@@ -201,8 +195,8 @@ namespace Evredex.Currency
                     Currency currency = new Currency {
                         CursDate = r.CursDate,
                         Vcode = r.Vcode,
-                        Vcurs = new decimal?(r.Vcurs.Value),
-                        Vnom = new decimal?(r.Vnom.Value)
+                        Vcurs = r.Vcurs.Value,
+                        Vnom = r.Vnom.Value
                     };
                     this.Currency.InsertOnSubmit(currency);
                 }
