@@ -98,7 +98,7 @@ namespace Evredex.Analytics.Trades
 
         #endregion Methods 
 
-        private enum RecalcMode
+        internal enum RecalcMode
         {
             KeepPercent = 0,
             KeepCurrency = 1,

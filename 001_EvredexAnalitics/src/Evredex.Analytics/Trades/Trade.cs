@@ -266,7 +266,7 @@ namespace Evredex.Analytics.Trades
             {
                 double changeDepo = depo.StartDepo;
                 double changeDepoVirtual = depo.StartDepo;
-                var mode = 2;
+                var mode = SummaryTradeFromITinvestLog.RecalcMode.Undefined;
                 //0 - расчитываем по процентам
                 //1 - по инструментам
                 //2 - по умолчанию                    
@@ -275,9 +275,9 @@ namespace Evredex.Analytics.Trades
                 foreach (var item in this.List)
                 {                                        
                     if (item.ResultCurrency == 0 && item.ResultPersentFromCapital != 0)
-                        mode = 0;
+                        mode = SummaryTradeFromITinvestLog.RecalcMode.KeepPercent;
                     if (item.ResultCurrency != 0 && item.ResultPersentFromCapital == 0)
-                        mode = 1;
+                        mode = SummaryTradeFromITinvestLog.RecalcMode.KeepCurrency;
 
                     changeDepo += depo.FindChangingDepo(lastDate, item.Date);
                     lastDate = item.Date;
@@ -286,11 +286,11 @@ namespace Evredex.Analytics.Trades
                     item.StartingCapital = changeDepo;
                     switch (mode)
                     {
-                        case (0):                            
+                        case SummaryTradeFromITinvestLog.RecalcMode.KeepPercent:                            
                             double endCapital = Math.Round((changeDepo * (1 + item.ResultPersentFromCapital / 100)), 2);
                             item.ResultCurrency = Math.Round(endCapital - changeDepo, 2); //округление до копейки
                             break;
-                        case (1):
+                        case SummaryTradeFromITinvestLog.RecalcMode.KeepCurrency:
                             item.ResultPersentFromCapital = changeDepo != 0 ? (item.ResultCurrency / changeDepo) * 100 : 0;
                             break;
                     }
